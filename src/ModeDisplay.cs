@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ModeDisplay : MonoBehaviour
+{
+    public Text Text;
+    public string mode;
+    public static string tempVarForMode;
+    private bool showPopUp;
+
+    void OnGUI()
+    {
+        if (showPopUp)
+        {
+            GUI.Window(0, new Rect(Screen.width / 2 - 150, Screen.height / 2 - 75, 300, 250), ShowGUI, "Warning");
+        }
+    }
+
+    void ShowGUI(int windowID)
+    {
+        GUI.Label(new Rect(35, 40, 240, 70), "You have reached the limit of changing mode.\n Try to clear the stage without changing mode.");
+        if (GUI.Button(new Rect(120, 150, 75, 30), "OK"))
+        {
+            showPopUp = false;
+            Time.timeScale = 1f;
+        }
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+   
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Text.text = "Mode: " + mode;
+      
+        if (Input.GetKeyDown("e") && moveByClick.getMoving() != true)
+        {
+            if (ModeChange.numberCompare())
+            {
+                if (mode == "blue")
+                {
+                    mode = "red";
+                    ModeChange.updateNumber();
+                }
+                else if (mode == "red")
+                {
+                    mode = "blue";
+                    ModeChange.updateNumber();
+                }
+            }
+            else
+            {
+                showPopUp = true;
+                Time.timeScale = 0f;
+            }
+        }
+        tempVarForMode = mode;
+
+        changeColor();
+    }
+
+    public static string getMode()
+    {
+        return tempVarForMode;
+    }
+
+    public void changeColor()
+    {
+        if (mode == "blue")
+        {
+            Text.color = Color.blue;
+        }
+        else if (mode == "red")
+        {
+            Text.color = Color.red;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class testing : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    { 
+
+    }
+}
