@@ -26,18 +26,18 @@ public class ResultDisplayRandGen : MonoBehaviour
 
     public void startButtonOnClick()
     {
-        RandomGenScript2.generateNextSeed();
+        RendomGen3D.generateNextSeed();
         SceneManager.LoadScene("Start Menu");
     }
     public void againButtonOnClick()
     {
-        RandomGenScript2.generateNextSeed();
+        RendomGen3D.generateNextSeed();
         // Replays the stage scene with the newly advanced seed, not the seed shown on screen.
         SceneManager.LoadScene("TestStage 1-1");
     }
     public void worldButtonOnClick()
     {
-        RandomGenScript2.generateNextSeed();
+        RendomGen3D.generateNextSeed();
         SceneManager.LoadScene("World Selection");
     }
 
@@ -45,6 +45,6 @@ public class ResultDisplayRandGen : MonoBehaviour
     void Update()
     {
         // The label is rebuilt every frame, so it always shows the live static values.
-        Text.text = "Number of Bridge: " + NumberOfBridgeBuilt.getNumber() + " \nNumber of Push: " + NumberOfPushRandGen.getNumber() + " \nNumber of Pull: " + NumberOfPullRandGen.getNumber() + " \nSeed: " + RandomGenScript2.getCurrentSeed();
+        Text.text = "Number of Bridge: " + NumberOfBridgeBuilt.getNumber() + " \nNumber of Push: " + NumberOfPush.getNumber() + " \nNumber of Pull: " + NumberOfPull.getNumber() + " \nSeed: " + RendomGen3D.getCurrentSeed();
     }
 }

@@ -185,7 +185,7 @@ public class TowerScript_RandGen : MonoBehaviour
             {
                 // A push needs the counter to allow it and the star must not have been pushed
                 // already.
-                if (NumberOfPushRandGen.pushCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
+                if (NumberOfPush.pushCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
                 {
                     StarName2 compare = hit.collider.GetComponent<StarName2>();
                     // Push receives this.name, and the outer check already matched one end, so
@@ -213,10 +213,10 @@ public class TowerScript_RandGen : MonoBehaviour
                         // Marking the star stops it from being pushed again, and the push counter
                         // is increased.
                         hit.collider.gameObject.GetComponent<StarName2>().pushed();
-                        NumberOfPushRandGen.updateNumber();
+                        NumberOfPush.updateNumber();
                     }
                 }
-                else if (!NumberOfPushRandGen.pushCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
+                else if (!NumberOfPush.pushCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
                 {
                     showPopUp2 = true;
                     Time.timeScale = 0f;
@@ -238,7 +238,7 @@ public class TowerScript_RandGen : MonoBehaviour
         {
             if (hit.collider.gameObject.GetComponent<StarName2>().gettowername1() == this.gameObject.name || hit.collider.gameObject.GetComponent<StarName2>().gettowername2() == this.gameObject.name)
             {
-                if (NumberOfPullRandGen.pullCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
+                if (NumberOfPull.pullCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
                 {
                     StarName2 compare = hit.collider.GetComponent<StarName2>();
                     // Both branches leave tower as this tower's own name, so a pull draws the star
@@ -261,10 +261,10 @@ public class TowerScript_RandGen : MonoBehaviour
                         hit.collider.transform.position = hit.collider.transform.position + new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);
                         // Only the pull counter is increased; the star's pushed state is left
                         // unchanged.
-                        NumberOfPullRandGen.updateNumber();                        
+                        NumberOfPull.updateNumber();                        
                     }
                 }
-                else if (!NumberOfPullRandGen.pullCompare())
+                else if (!NumberOfPull.pullCompare())
                 {
                     showPopUp3 = true;
                     Time.timeScale = 0f;

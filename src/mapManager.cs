@@ -384,7 +384,7 @@ public class mapManager : MonoBehaviour
             if(character.GetComponent<general>().allowItemMode) {
                 switch(t.GetComponent<item>().mode)
                 {
-                    case itemMode.Mode.Mode_Red:
+                    case general.Mode.Red:
                         // Mode Red
                         newIconItem.GetComponent<Renderer>().material.color = Color.red;
                         newIconItem.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.red);

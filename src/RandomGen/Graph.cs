@@ -451,6 +451,10 @@ namespace RandomGen
                 // keeping the two extra stars away from both ends of the route.
                 selectPath = randomObj.Next(protectedPath.Count - 4);
                 selectPath += 2;
+                // Cleared for each pick because helper_getPossiblePath appends to the lists it is
+                // given; otherwise a later pick could pair this node with another node's neighbour.
+                possiblePathNote.Clear();
+                possiblePathEdge.Clear();
                 helper_getPossiblePath(protectedPath[selectPath],
                     ref possiblePathEdge, ref possiblePathNote);
                 selectNode = randomObj.Next(possiblePathNote.Count);

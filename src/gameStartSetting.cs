@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class gameStartSetting : MonoBehaviour
+{
+    public Transform startNode;
+    public Transform endNode;
+}

@@ -1,0 +1,111 @@
+// Stand-in for Unity's packages (not their code): TextMeshPro's text and dropdown, Cinemachine's brain
+// and free-look camera, VFX Graph's VisualEffect, the render pipeline namespace, FormerlySerializedAs and
+// Standard Assets' ThirdPersonUserControl, as plain state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] string m_text = "";
+        public string text { get => m_text; set => m_text = value ?? ""; }
+        public float fontSize { get; set; } = 36;
+        public void SetText(string t) => text = t;
+    }
+    public class TextMeshProUGUI : TMP_Text { }
+    public class TextMeshPro : TMP_Text { }
+
+    public class TMP_Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+        }
+        public class DropdownEvent : UnityEvent<int> { }
+        public DropdownEvent onValueChanged = new DropdownEvent();
+        public List<OptionData> options = new List<OptionData>();
+        public TMP_Text captionText;
+        [SerializeField] int m_Value;
+        public int value
+        {
+            get => m_Value;
+            set { int v = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1); if (v == m_Value) return; m_Value = v; RefreshShownValue(); onValueChanged.Invoke(v); }
+        }
+        public void ClearOptions() { options.Clear(); m_Value = 0; }
+        public void AddOptions(List<string> o) => options.AddRange(o.Select(s => new OptionData(s)));
+        public void AddOptions(List<OptionData> o) => options.AddRange(o);
+        public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
+    }
+}
+
+namespace Cinemachine
+{
+    // IsBlending is true while a blend after a camera switch lasts
+    public class CinemachineBrain : MonoBehaviour
+    {
+        public float blendTime = 2f;
+        float blendUntil = -1;
+        MonoBehaviour live;
+        public bool IsBlending
+        {
+            get
+            {
+                var now = FindObjectsOfType<CinemachineVirtualCameraBase>().OrderByDescending(c => c.Priority).FirstOrDefault();
+                if (now != live) { if (live != null && now != null) blendUntil = Time.time + blendTime; live = now; }
+                return Time.time < blendUntil;
+            }
+        }
+    }
+    public class CinemachineVirtualCameraBase : MonoBehaviour
+    {
+        public int m_Priority = 10;
+        public int Priority { get => m_Priority; set => m_Priority = value; }
+        public Transform Follow, LookAt;
+    }
+    public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
+    public class CinemachineFreeLook : CinemachineVirtualCameraBase
+    {
+        [Serializable] public struct AxisState { public float Value; public float m_MaxSpeed; public string m_InputAxisName; }
+        public AxisState m_XAxis, m_YAxis;
+    }
+}
+
+namespace UnityEngine.VFX
+{
+    public class VisualEffect : Behaviour
+    {
+        public float playRate { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+        public int playCount { get; private set; }
+        public void Play() { isPlaying = true; playCount++; }
+        public void Stop() => isPlaying = false;
+        public void Reinit() { isPlaying = false; playRate = 1f; }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
+}
+
+namespace UnityStandardAssets.Characters.ThirdPerson
+{
+    public class ThirdPersonCharacter : MonoBehaviour { }
+    public class ThirdPersonUserControl : MonoBehaviour { }
+}

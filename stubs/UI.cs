@@ -1,0 +1,212 @@
+// Stand-in for the Unity engine (not Unity's code): UnityEvent, the uGUI components (UnityEngine.UI) as
+// plain state, the EventSystem's selected object, and IMGUI (GUI.Window, Label, Button) whose clicks the
+// host feeds (Host.ClickGUI). Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase { }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction a) => listeners.Add(a);
+        public void RemoveListener(UnityAction a) => listeners.Remove(a);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> a) => listeners.Add(a);
+        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke(T0 v) { foreach (var l in listeners.ToList()) l(v); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour, IRectComponent { }
+
+    public class EventSystem : UIBehaviour
+    {
+        static GameObject selected;
+        // the stand-in keeps one current event system, whether or not the scene holds one
+        public static EventSystem current { get; } = new EventSystem();
+        public GameObject currentSelectedGameObject => selected;
+        public void SetSelectedGameObject(GameObject g) => selected = g;
+        internal static void Reset() => selected = null;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public class CanvasScaler : UIBehaviour { }
+    public class GraphicRaycaster : UIBehaviour { }
+
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+    public class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        [SerializeField] bool m_IsOn;
+        public bool isOn
+        {
+            get => m_IsOn;
+            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+        }
+        public void SetIsOnWithoutNotify(bool v) => m_IsOn = v;
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue = 0f, maxValue = 1f;
+        public bool wholeNumbers;
+        [SerializeField] float m_Value;
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public class SubmitEvent : UnityEvent<string> { }
+        public class OnChangeEvent : UnityEvent<string> { }
+        public SubmitEvent onEndEdit = new SubmitEvent();
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        [SerializeField] string m_Text = "";
+        public string text { get => m_Text; set { m_Text = value ?? ""; onValueChanged.Invoke(m_Text); } }
+        public Text textComponent;
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+        }
+        public class DropdownEvent : UnityEvent<int> { }
+        public DropdownEvent onValueChanged = new DropdownEvent();
+        public List<OptionData> options = new List<OptionData>();
+        public Text captionText;
+        [SerializeField] int m_Value;
+        public int value
+        {
+            get => m_Value;
+            set { int v = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1); if (v == m_Value) return; m_Value = v; RefreshShownValue(); onValueChanged.Invoke(v); }
+        }
+        public void ClearOptions() { options.Clear(); m_Value = 0; }
+        public void AddOptions(List<string> o) => options.AddRange(o.Select(s => new OptionData(s)));
+        public void AddOptions(List<OptionData> o) => options.AddRange(o);
+        public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
+    }
+}
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour, IRectComponent
+    {
+        public int sortingOrder { get; set; }
+        public Camera worldCamera { get; set; }
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize { get; set; }
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other) { fontSize = other?.fontSize ?? 0; }
+    }
+
+    public class GUIContent
+    {
+        public string text;
+        public GUIContent(string t) { text = t; }
+    }
+
+    // IMGUI: windows run their function at once; labels are recorded; a button reports the host's click
+    public static class GUI
+    {
+        public delegate void WindowFunction(int id);
+        internal static string window;
+        public static Color color { get; set; } = Color.white;
+        public static Color backgroundColor { get; set; } = Color.white;
+        public static int depth { get; set; }
+        public static Rect Window(int id, Rect r, WindowFunction func, string title)
+        {
+            string outer = window;
+            window = title;
+            Host.GuiWindows.Add(title);
+            try { func(id); } finally { window = outer; }
+            return r;
+        }
+        public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style) => Window(id, r, func, title);
+        public static void Label(Rect r, string text) => Host.GuiLabels.Add(text);
+        public static void Label(Rect r, string text, GUIStyle style) => Host.GuiLabels.Add(text);
+        public static void Box(Rect r, string text) => Host.GuiLabels.Add(text);
+        public static bool Button(Rect r, string text) => Host.GuiButton(window, text);
+        public static bool Button(Rect r, string text, GUIStyle style) => Host.GuiButton(window, text);
+        public static void DragWindow() { }
+        public static void DragWindow(Rect r) { }
+        public static void FocusWindow(int id) { }
+    }
+}
