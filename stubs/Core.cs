@@ -136,7 +136,7 @@ namespace UnityEngine
             c.go = this;
             components.Add(c);
             if (c is Collider || c is CharacterController) World.collidersDirty = true;
-            if (wake && InScene && activeInHierarchy) World.Wake(c);
+            if (wake && InScene && activeInHierarchy && !World.loading) World.Wake(c);
             return c;
         }
         // UI objects carry a RectTransform in place of the plain Transform

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static List<Exception> Errors { get; } = new List<Exception>();
         // the scene list of the build settings, for loads by index
         public static List<string> BuildScenes { get; } = new List<string>();
-        // called after a scene load took effect, with the new scene's name: builds that scene's objects
+        // called when a scene load takes effect, with the new scene's name: builds that scene's objects
         public static Action<string> SceneBuilder { get; set; }
         // IMGUI of the last frame: window titles, labels and the buttons drawn (window/text)
         public static List<string> GuiWindows { get; } = new List<string>();
@@ -50,6 +50,19 @@ namespace UnityEngine
             Log.Clear(); Errors.Clear(); BuildScenes.Clear();
             GuiWindows.Clear(); GuiLabels.Clear(); GuiButtons.Clear(); guiClicks.Clear();
             SceneBuilder = null;
+        }
+
+        // builds a scene as a load would: every object the build makes gets its Awake (and OnEnable) once the
+        // whole scene stands, in the order made; the scene becomes the active one
+        public static void LoadScene(string name, Action build)
+        {
+            World.loading = true;
+            try { build(); }
+            finally { World.loading = false; }
+            SetScene(name);
+            foreach (var g in World.objects.ToList())
+                if (g.InScene && g.activeInHierarchy)
+                    foreach (var c in g.components.ToList()) World.Wake(c);
         }
 
         public static void SetScene(string name) =>
@@ -88,9 +101,10 @@ namespace UnityEngine
             MouseDown(button); Frame(); MouseUp(button); Frame();
         }
 
-        // a click on a UI button: it becomes the selected object, then its onClick runs
+        // a click on a shown UI button: it becomes the selected object, then its onClick runs
         public static void Click(Button b)
         {
+            if (!b.gameObject.activeInHierarchy) throw new InvalidOperationException("button " + b.name + " is not shown");
             EventSystem.current.SetSelectedGameObject(b.gameObject);
             if (b.interactable) b.onClick.Invoke();
         }
@@ -158,7 +172,7 @@ namespace UnityEngine
                 foreach (var g in World.objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList()) World.DestroyNow(g);
                 World.invokes.RemoveAll(i => i.target == null);
                 SceneManager.active = next;
-                SceneBuilder?.Invoke(next.name);
+                if (SceneBuilder != null) LoadScene(next.name, () => SceneBuilder(next.name));
             }
         }
 

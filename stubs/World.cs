@@ -19,6 +19,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new List<GameObject>();
         internal static bool buildingAsset;
+        internal static bool loading;      // a scene is being built: Awake waits for the whole scene
         internal static bool collidersDirty = true;
         internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
@@ -31,6 +32,7 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             buildingAsset = false;
+            loading = false;
             collidersDirty = true;
         }
 
@@ -83,6 +85,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject g, bool active)
         {
+            if (loading) return;
             foreach (var t in g.transform.SelfAndDescendants().ToList())
             {
                 if (t.gameObject != g && !t.gameObject.activeSelf) continue;
@@ -221,7 +224,7 @@ namespace UnityEngine
             }
             else if (pos.HasValue) { root.transform.lpos = pos.Value; root.transform.lrot = rot.Value; }
             collidersDirty = true;
-            if (!root.asset)
+            if (!root.asset && !loading)
                 foreach (var (_, to) in pairs)
                     if (to.activeInHierarchy)
                         foreach (var c in to.components.ToList()) Wake(c);
