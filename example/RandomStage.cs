@@ -140,6 +140,7 @@ public class RandomStage
         model.AddComponent<Animator>();
         model.AddComponent<animationEventHandler>();
         var action = Make("actionPosition", character.transform);
+        action.transform.localPosition = new Vector3(0, 1, 2);
         var sphere = Make("Sphere", action.transform);
         sphere.AddComponent<VisualEffect>();
         var fx = sphere.AddComponent<effects>();
@@ -198,7 +199,10 @@ public class RandomStage
     {
         var p = Host.Prefab(name);
         p.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { color = new Color(0.6f, 0.4f, 0.2f, broken ? 1 : 0.3f) };
-        p.AddComponent<BoxCollider>().enabled = broken;
+        var plank = p.AddComponent<BoxCollider>();     // a plank woodWidth by woodLength, its top at the bridge's level
+        plank.size = new Vector3(6f, 0.4f, 2f);
+        plank.center = new Vector3(0, -0.2f, 0);
+        plank.enabled = broken;
         if (broken) p.AddComponent<Rigidbody>();
         return p;
     }

@@ -203,11 +203,14 @@ namespace UnityEngine
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
             a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        // rotates in double precision, so that a quarter turn gives exact unit axes
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            Vector3 u = new Vector3(q.x, q.y, q.z);
-            Vector3 t = Vector3.Cross(u, v) * 2;
-            return v + t * q.w + Vector3.Cross(u, t);
+            double n = Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z + (double)q.w * q.w);
+            if (n < 1e-12) return v;
+            double x = q.x / n, y = q.y / n, z = q.z / n, w = q.w / n;
+            double tx = 2 * (y * v.z - z * v.y), ty = 2 * (z * v.x - x * v.z), tz = 2 * (x * v.y - y * v.x);
+            return new Vector3((float)(v.x + w * tx + y * tz - z * ty), (float)(v.y + w * ty + z * tx - x * tz), (float)(v.z + w * tz + x * ty - y * tx));
         }
         public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(Dot(a, b)) > 1 - 1e-6f;
         public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
