@@ -53,6 +53,7 @@ public class BridgeConnectWorld : MonoBehaviour
 
     void Start()
     {
+        oldColor = GetComponent<MeshRenderer>().material.color;
         int result = PlayerPrefs.GetInt(stageName);
         int result2 = PlayerPrefs.GetInt(stageName2);
 

@@ -38,7 +38,7 @@ public class ResultDisplayRandGen : MonoBehaviour
     public void worldButtonOnClick()
     {
         RendomGen3D.generateNextSeed();
-        SceneManager.LoadScene("World Selection");
+        SceneManager.LoadScene("World selection");
     }
 
     // Update is called once per frame
