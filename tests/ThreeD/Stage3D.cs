@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-// A designed 3D stage in a row along x: nodes A (x 0), B (x 30) and C (x 60), links A-B and B-C set on the
-// first node's generationManager as the scene would, built with the example's builder.
+// A designed 3D stage in a row along x: nodes A (x 0), B (x 30) and C (x 60), links A-B and B-C set on their
+// nodes' generationManagers as the scene would, built with the example's builder.
 public abstract class Stage3D : CleanWorld
 {
     protected RandomStage s;
@@ -25,9 +25,9 @@ public abstract class Stage3D : CleanWorld
             A = s.Node(0, new Vector3(0, RandomStage.NodeTop, 0), parent, item, arrow);
             B = s.Node(1, new Vector3(RandomStage.Spacing, RandomStage.NodeTop, 0), parent, item, arrow);
             C = s.Node(2, new Vector3(2 * RandomStage.Spacing, RandomStage.NodeTop, 0), parent, item, arrow);
-            Link(A, B, itemsAB);
-            Link(B, C, itemsBC);
-            Link(C, null, 0);
+            Link(A.GetComponent<generationManager>(), B, itemsAB, null, 0);
+            Link(B.GetComponent<generationManager>(), A, 0, C, itemsBC);
+            Link(C.GetComponent<generationManager>(), B, 0, null, 0);
             linkA?.Invoke(A.GetComponent<generationManager>());
             var setting = s.gameManager.GetComponent<gameStartSetting>();
             setting.startNode = A.transform;
@@ -37,15 +37,19 @@ public abstract class Stage3D : CleanWorld
         Host.Frames(2);
     }
 
-    // the first link of a node to target with n items; a missing target has no bridge
-    static void Link(GameObject from, GameObject to, int n)
+    // a node's links as the scene sets them: each neighbour is a target on both nodes; the bridge and the items
+    // of a link belong to the node of lower index (a missing target has no bridge)
+    static void Link(generationManager g, GameObject first, int firstItems, GameObject second, int secondItems)
     {
-        var g = from.GetComponent<generationManager>();
-        g.targetNode1 = to?.transform;
-        g.numberOfItem1 = n;
-        g.needBridge1 = to != null;
-        g.numberOfItem2 = g.numberOfItem3 = 0;
-        g.needBridge2 = g.needBridge3 = g.needBridge4 = g.needBridge5 = g.needBridge6 = false;
+        bool up(GameObject to) => to != null && string.CompareOrdinal(to.name, g.name) > 0;
+        g.targetNode1 = first?.transform;
+        g.numberOfItem1 = firstItems;
+        g.needBridge1 = up(first);
+        g.targetNode2 = second?.transform;
+        g.numberOfItem2 = secondItems;
+        g.needBridge2 = up(second);
+        g.numberOfItem3 = 0;
+        g.needBridge3 = g.needBridge4 = g.needBridge5 = g.needBridge6 = false;
     }
 
     // the character on a node's top, facing along a direction

@@ -23,20 +23,21 @@ public class StageTests : Stage3D
         Assert.Equal(Color.red, G.itemModeColor.color);
         Assert.Equal(Color.red, G.bridgeModeColor.color);
 
-        // items per link with their modes, found from either end; bridges likewise
+        // items per link with their modes; the link's far end knows none, and the arrows ask both ends
         var ab = Items(A, B);
         Assert.Equal(new[] { general.Mode.Blue, general.Mode.Red }, ab.Select(i => i.GetComponent<item>().mode));
-        Assert.Equal(ab, Items(B, A).Length == 0 ? ab : Items(B, A));
+        Assert.Empty(Items(B, A));
         Assert.Single(Items(B, C));
-        Assert.Empty(Items(C, B));
         Assert.NotNull(Bridge(A, B));
         Assert.Null(Bridge(B, A));
-        Assert.Null(Bridge(C, B));
         Assert.Equal(general.Mode.Blue, Bridge(A, B).GetComponent<bridge>().mode);
-
-        // an arrow for each link from its first node; bridge colours by mode
-        Assert.Equal(2, Object.FindObjectsOfType<arrow>().Length);
+        Assert.Equal(4, Object.FindObjectsOfType<arrow>().Length);
         Assert.Equal(2, Arrow(A, B).itemNumber);
+        StandAt(B, Vector3.left);
+        Host.Frame();
+        Assert.Equal(new[] { "G: pull", "F: push" }, Prompts(Arrow(B, A)));    // red item, but the bridge is blue
+
+        // bridge colours by mode
         var plank = Bridge(A, B).transform.Find("Main Body").GetChild(0).GetComponent<Renderer>().material;
         Assert.Equal(new Color(0.157f, 0.314f, 1f, 1), plank.GetColor("_EmissionColor"));
 
