@@ -60,7 +60,7 @@ public class TowerScript_5_3_5_4 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown("g"))
+        if (Input.GetKeyDown("g") && playerEnter)
         {
             if (mode == "push")
             {

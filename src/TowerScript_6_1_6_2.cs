@@ -124,7 +124,7 @@ public class TowerScript_6_1_6_2 : MonoBehaviour
                         }
 
                         //push the star (if the star distance is farther than 1)
-                        if ((GameObject.Find(this.name).transform.position.x != hit.collider.transform.position.x) && (GameObject.Find(this.name).transform.position.z != hit.collider.transform.position.z))
+                        if ((GameObject.Find(this.name).transform.position.x != hit.collider.transform.position.x) || (GameObject.Find(this.name).transform.position.z != hit.collider.transform.position.z))
                         {
                             hit.collider.transform.position = hit.collider.transform.position + new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);
                             hit.collider.gameObject.GetComponent<StarName2>().pushed();

@@ -133,7 +133,7 @@ public class TowerScript_Pull : MonoBehaviour {
                         }
                         else { tower = null; }
 
-                        if ((GameObject.Find(gameObject.name).transform.position.x != hit.collider.transform.position.x) && (GameObject.Find(gameObject.name).transform.position.z != hit.collider.transform.position.z))
+                        if ((GameObject.Find(gameObject.name).transform.position.x != hit.collider.transform.position.x) || (GameObject.Find(gameObject.name).transform.position.z != hit.collider.transform.position.z))
                         {
 
                             hit.collider.transform.position += new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);

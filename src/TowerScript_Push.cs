@@ -129,7 +129,7 @@ public class TowerScript_Push : MonoBehaviour {
                     else { tower = null; }
 
                     //will push if targeted tower is not occupied 
-                    if ((GameObject.Find(gameObject.name).transform.position.x != hit.collider.transform.position.x) && (GameObject.Find(gameObject.name).transform.position.z != hit.collider.transform.position.z))
+                    if ((GameObject.Find(gameObject.name).transform.position.x != hit.collider.transform.position.x) || (GameObject.Find(gameObject.name).transform.position.z != hit.collider.transform.position.z))
                     {
 
                         hit.collider.transform.position+= new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x,0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);

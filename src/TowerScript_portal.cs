@@ -107,7 +107,7 @@ public class TowerScript_portal : MonoBehaviour
                         }
 
                         //push the star (if the star distance is farther than 1)
-                        if((GameObject.Find(this.name).transform.position.x != hit.collider.transform.position.x) && (GameObject.Find(this.name).transform.position.z != hit.collider.transform.position.z))
+                        if((GameObject.Find(this.name).transform.position.x != hit.collider.transform.position.x) || (GameObject.Find(this.name).transform.position.z != hit.collider.transform.position.z))
                         {
                             hit.collider.transform.position = hit.collider.transform.position + new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);
                             hit.collider.gameObject.GetComponent<StarName2>().pushed();
