@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class StageTests : Stage3D
+public class Stage3DTests : Stage3D
 {
     static string Text(GameObject row, string path) => row.transform.Find(path).GetComponent<TextMeshProUGUI>().text;
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Stage2D;
 
-public class MenuTests : CleanWorld
+public class PauseMenu2DTests : CleanWorld
 {
     // GameOver asks first (YES or NO); the terrain reloads at once. Another body touching does nothing.
     [Theory]
