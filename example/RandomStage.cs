@@ -174,7 +174,7 @@ public class RandomStage
         var n = Cube("Node" + i, parent);
         n.tag = "Nodes";
         n.transform.position = position - new Vector3(0, NodeTop, 0);
-        n.transform.localScale = new Vector3(17.4f, 2 * NodeTop, 17.4f);
+        n.GetComponent<BoxCollider>().size = new Vector3(17.4f, 2 * NodeTop, 17.4f);
         var box = Make("itemBox", n.transform);
         box.transform.position = position + new Vector3(0, 2, 0);
         box.AddComponent<MeshRenderer>();
