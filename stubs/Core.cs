@@ -70,7 +70,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = World.ActiveObjects().SelectMany(g => g.components)
-                .Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>();
+                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>();
             if (type == typeof(GameObject)) found = World.ActiveObjects();
             var list = found.ToList();
             Array arr = Array.CreateInstance(type, list.Count);

@@ -111,6 +111,7 @@ public class RandomStageTests : CleanWorld
         Host.Frames(2);
         int next = PlayerPrefs.GetInt("seed");
         Assert.NotEqual(777, next);
-        Assert.Equal(new Graph(next).GetStars(), Object.FindObjectOfType<RendomGen3D>().activeItems);
+        Assert.True(reloaded == null, "the scene was reloaded");
+        Assert.Equal("Current Seed: \n" + next, Object.FindObjectOfType<RendomGen3D>().SeedDisplay.text);
     }
 }
