@@ -233,7 +233,7 @@ public class mapManager : MonoBehaviour
                     openMap();
                 }
             }
-            else{
+            else if(optionMenu == null){
                 if(mapCameraOnCanvas.activeSelf) {
                     closeMap();
                 }

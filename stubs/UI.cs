@@ -10,7 +10,15 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase { }
+    public abstract class UnityEventBase
+    {
+        // calls wired in a scene or prefab (target and method): Instantiate keeps them, pointed at the clone's parts
+        internal readonly List<(Object target, System.Reflection.MethodInfo method)> persistent = new List<(Object, System.Reflection.MethodInfo)>();
+        internal void InvokePersistent(object[] args)
+        {
+            foreach (var (t, m) in persistent.ToList()) if (t) m.Invoke(t, m.GetParameters().Length == 0 ? null : args);
+        }
+    }
 
     public class UnityEvent : UnityEventBase
     {
@@ -18,7 +26,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction a) => listeners.Add(a);
         public void RemoveListener(UnityAction a) => listeners.Remove(a);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+        public void Invoke() { InvokePersistent(null); foreach (var l in listeners.ToList()) l(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -27,7 +35,19 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> a) => listeners.Add(a);
         public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 v) { foreach (var l in listeners.ToList()) l(v); }
+        public void Invoke(T0 v) { InvokePersistent(new object[] { v }); foreach (var l in listeners.ToList()) l(v); }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    using UnityEngine.Events;
+
+    // the editor's wiring of a call into a scene or prefab (a persistent listener)
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent e, UnityAction call) =>
+            e.persistent.Add(((UnityEngine.Object)call.Target, call.Method));
     }
 }
 

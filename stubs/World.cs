@@ -265,7 +265,10 @@ namespace UnityEngine
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
                 case string _: return v;
-                case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
+                case Events.UnityEventBase e:
+                    var ne = (Events.UnityEventBase)Activator.CreateInstance(e.GetType());
+                    foreach (var (t, f) in e.persistent) ne.persistent.Add(((Object)Copy(t, map), f));
+                    return ne;
                 case Array a:
                     var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map), i);
