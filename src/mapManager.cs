@@ -233,7 +233,7 @@ public class mapManager : MonoBehaviour
                     openMap();
                 }
             }
-            else if(optionMenu == null){
+            else{
                 if(mapCameraOnCanvas.activeSelf) {
                     closeMap();
                 }

@@ -110,6 +110,10 @@ namespace UnityEngine
         }
         public static void Click(string buttonName) => Click(GameObject.Find(buttonName).GetComponent<Button>());
 
+        // the editor's wiring of a call into a scene or prefab (a persistent listener, kept by Instantiate)
+        public static void Wire(UnityEngine.Events.UnityEvent e, UnityEngine.Events.UnityAction call) =>
+            e.persistent.Add(((Object)call.Target, call.Method));
+
         // a click on an IMGUI button with this text (in the window with this title, or in any), seen at the
         // next OnGUI pass
         public static void ClickGUI(string text, string window = null) => guiClicks.Add((window, text));

@@ -20,31 +20,8 @@ namespace TMPro
     public class TextMeshProUGUI : TMP_Text { }
     public class TextMeshPro : TMP_Text { }
 
-    public class TMP_Dropdown : Selectable
-    {
-        [Serializable]
-        public class OptionData
-        {
-            public string text;
-            public Sprite image;
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
-        }
-        public class DropdownEvent : UnityEvent<int> { }
-        public DropdownEvent onValueChanged = new DropdownEvent();
-        public List<OptionData> options = new List<OptionData>();
-        public TMP_Text captionText;
-        [SerializeField] int m_Value;
-        public int value
-        {
-            get => m_Value;
-            set { int v = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1); if (v == m_Value) return; m_Value = v; RefreshShownValue(); onValueChanged.Invoke(v); }
-        }
-        public void ClearOptions() { options.Clear(); m_Value = 0; }
-        public void AddOptions(List<string> o) => options.AddRange(o.Select(s => new OptionData(s)));
-        public void AddOptions(List<OptionData> o) => options.AddRange(o);
-        public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
-    }
+    // the same state as uGUI's Dropdown
+    public class TMP_Dropdown : UnityEngine.UI.Dropdown { }
 }
 
 namespace Cinemachine

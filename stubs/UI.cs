@@ -39,18 +39,6 @@ namespace UnityEngine.Events
     }
 }
 
-namespace UnityEditor.Events
-{
-    using UnityEngine.Events;
-
-    // the editor's wiring of a call into a scene or prefab (a persistent listener)
-    public static class UnityEventTools
-    {
-        public static void AddPersistentListener(UnityEvent e, UnityAction call) =>
-            e.persistent.Add(((UnityEngine.Object)call.Target, call.Method));
-    }
-}
-
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour, IRectComponent { }

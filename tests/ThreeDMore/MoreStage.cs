@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
-using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.VFX;
@@ -55,12 +54,6 @@ public class MoreStage
                 g.needBridge1 = i < 2;
                 g.needBridge2 = g.needBridge3 = g.needBridge4 = g.needBridge5 = g.needBridge6 = false;
             }
-            // the item box: a unit cube in the world, not the node's size
-            foreach (var n in s.nodes)
-            {
-                var box = n.transform.GetChild(0);
-                box.GetComponent<BoxCollider>().size = new Vector3(1 / box.lossyScale.x, 1 / box.lossyScale.y, 1 / box.lossyScale.z);
-            }
             var setting = s.gameManager.GetComponent<gameStartSetting>();
             setting.startNode = s.nodes[0].transform;
             setting.endNode = s.nodes[2].transform;
@@ -98,9 +91,9 @@ public class MoreStage
         var menu = Host.Prefab("portalMenu");
         menu.AddComponent<portalInfo>();
         var list = RandomStage.Ui<TMP_Dropdown>("Dropdown", menu.transform).gameObject.AddComponent<portalDropdownHandler>();
-        UnityEventTools.AddPersistentListener(RandomStage.Ui<Button>("Teleport", menu.transform).onClick, list.onClickTeleport);
+        Host.Wire(RandomStage.Ui<Button>("Teleport", menu.transform).onClick, list.onClickTeleport);
         var leave = RandomStage.Ui<Button>("Leave", menu.transform);
-        UnityEventTools.AddPersistentListener(leave.onClick, leave.gameObject.AddComponent<leaveButtonHandler>().onClick);
+        Host.Wire(leave.onClick, leave.gameObject.AddComponent<leaveButtonHandler>().onClick);
         return menu;
     }
 

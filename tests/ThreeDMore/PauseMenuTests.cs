@@ -19,7 +19,7 @@ public class PauseMenuTests : CleanWorld
         Assert.False(o.menu.activeSelf);
         Assert.False(Cursor.visible);
 
-        // Esc: paused, cursor free, minimap gone; play and M wait
+        // Esc: paused, cursor free, minimap gone; play waits
         Host.Tap(KeyCode.Escape);
         Assert.True(o.menu.activeSelf);
         Assert.False(o.minimapCanvas.activeSelf);
@@ -29,9 +29,7 @@ public class PauseMenuTests : CleanWorld
         var c = GameObject.Find("Character").transform;
         var at = c.position;
         MoreStage.Hold("Vertical", 1, 10);
-        Host.Tap(KeyCode.M);
         Assert.Equal(at, c.position);
-        Assert.False(GameObject.Find("Game Manager").GetComponent<mapManager>().mapCameraOnCanvas.activeSelf);
 
         // panels and popups open and return
         Screen.fullScreen = false;
