@@ -9,7 +9,7 @@ using UnityEngine.VFX;
 
 public class RandomStage
 {
-    public const string SceneName = "Endless mode";
+    public const string SceneName = "TestStage 1-1";     // the scene ResultDisplayRandGen replays
     public const float Spacing = 30f;       // between neighbouring nodes
     public const float NodeTop = 32f;       // the nodes' top face, where bridges lie
 

@@ -14,8 +14,6 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : unscaledDeltaTime * timeScale;
         public static float fixedDeltaTime { get; set; } = 1f / 60;
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static int frameCount { get; internal set; }
         internal static bool inFixed;
     }
 
@@ -32,12 +30,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        internal static bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        internal static bool[] mouse = new bool[3], mouseDown = new bool[3];
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; internal set; }
         public static bool anyKey => held.Count > 0 || mouse.Any(m => m);
-        public static bool anyKeyDown => down.Count > 0 || mouseDown.Any(m => m);
 
         internal static KeyCode Parse(string name)
         {
@@ -65,13 +62,10 @@ namespace UnityEngine
         }
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetKey(string k) => held.Contains(Parse(k));
         public static bool GetKeyDown(string k) => down.Contains(Parse(k));
-        public static bool GetKeyUp(string k) => up.Contains(Parse(k));
         public static bool GetMouseButton(int b) => mouse[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
-        public static bool GetMouseButtonUp(int b) => mouseUp[b];
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
         public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0 ? 1 : v < 0 ? -1 : 0; }
     }
@@ -83,14 +77,10 @@ namespace UnityEngine
         public static CursorLockMode lockState { get; set; }
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
     public struct Resolution
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
     public static class Screen
@@ -99,20 +89,14 @@ namespace UnityEngine
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get => fullScreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed; set => fullScreen = value != FullScreenMode.Windowed; }
-        public static Resolution[] resolutions => modes.Select(m => new Resolution { width = m.w, height = m.h, refreshRate = 60 }).ToArray();
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Resolution[] resolutions => modes.Select(m => new Resolution { width = m.w, height = m.h }).ToArray();
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; }
         internal static void Reset() { width = 1280; height = 720; fullScreen = true; }
     }
 
     public static class Application
     {
-        public static bool isPlaying => true;
-        public static string dataPath => AppContext.BaseDirectory;
         public static void Quit() => Host.QuitRequested = true;
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     // saved data, in memory
@@ -123,35 +107,15 @@ namespace UnityEngine
         public static int GetInt(string key, int d) => data.TryGetValue(key, out var v) && v is int i ? i : d;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float d) => data.TryGetValue(key, out var v) && v is float f ? f : d;
-        public static string GetString(string key, string d = "") => data.TryGetValue(key, out var v) && v is string s ? s : d;
         public static void SetInt(string key, int v) => data[key] = v;
         public static void SetFloat(string key, float v) => data[key] = v;
-        public static void SetString(string key, string v) => data[key] = v;
         public static bool HasKey(string key) => data.ContainsKey(key);
-        public static void DeleteKey(string key) => data.Remove(key);
         public static void DeleteAll() => data.Clear();
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); Host.Log.Add(message?.ToString()); }
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-    }
-
-    public static class Random
-    {
-        static System.Random rng = new System.Random();
-        public static float value => (float)rng.NextDouble();
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 
     public class Camera : Behaviour
@@ -159,17 +123,8 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
-        public Color backgroundColor { get; set; }
-        public RenderTexture targetTexture { get; set; }
         public static Camera main => World.ActiveObjects().Where(g => g.tag == "MainCamera")
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>();
 
         // a plain projection of a screen point: orthographic, or through the field of view
         public Ray ScreenPointToRay(Vector3 p)
@@ -191,47 +146,33 @@ namespace UnityEngine
             float k = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2) * l.z;
             return new Vector3(Screen.width / 2f + l.x / k * half, half + l.y / k * half, l.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { var r = ScreenPointToRay(p); return r.origin + r.direction * p.z; }
     }
 
-    public class Texture : Object { public int width { get; set; } public int height { get; set; } }
-    public class Texture2D : Texture { public Texture2D(int w, int h) { width = w; height = h; } }
-    public class RenderTexture : Texture { }
-    public class Sprite : Object { }
-    public class Mesh : Object { }
-    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class MeshFilter : Component { }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         readonly HashSet<string> keywords = new HashSet<string>();
-        public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
-        public Material(Shader s) { shader = s; name = s?.name ?? ""; }
+        public Material(Shader s) { name = s?.name ?? ""; }
         public Material(Material m)
         {
-            shader = m.shader; name = m.name; renderQueue = m.renderQueue;
+            name = m.name; renderQueue = m.renderQueue;
             foreach (var kv in m.props) props[kv.Key] = kv.Value;
             keywords.UnionWith(m.keywords);
         }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get; set; }
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
         public void SetInt(string n, int v) => props[n] = v;
-        public int GetInt(string n) => props.TryGetValue(n, out var v) && v is int i ? i : 0;
-        public void SetFloat(string n, float v) => props[n] = v;
-        public float GetFloat(string n) => props.TryGetValue(n, out var v) && v is float f ? f : 0f;
         public void SetOverrideTag(string tag, string value) => props["tag:" + tag] = value;
-        public string GetTag(string tag, bool searchFallbacks) => props.TryGetValue("tag:" + tag, out var v) ? (string)v : "";
         public void EnableKeyword(string k) => keywords.Add(k);
         public void DisableKeyword(string k) => keywords.Remove(k);
-        public bool IsKeywordEnabled(string k) => keywords.Contains(k);
     }
 
     public class Renderer : Component, ICloneAware
@@ -245,61 +186,39 @@ namespace UnityEngine
             get { if (own == null) { own = shared != null ? new Material(shared) : new Material((Shader)null) { name = "Default-Material" }; shared = own; } return own; }
             set { shared = value; own = value; }
         }
-        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
-        public Material[] sharedMaterials { get => new[] { shared }; set => sharedMaterial = value.FirstOrDefault(); }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         void ICloneAware.Cloned(Component clone) => ((Renderer)clone).own = null;
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
 
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
     }
 
-    public class Light : Behaviour { public Color color { get; set; } public float intensity { get; set; } = 1; }
-
     // animation parameters as state; clips are not played (the host calls animation events)
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
         public void SetBool(string n, bool v) => parameters[n] = v;
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
         public void SetInteger(string n, int v) => parameters[n] = v;
         public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
-        public void SetFloat(string n, float v) => parameters[n] = v;
-        public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0f;
-        public void SetTrigger(string n) => parameters[n] = true;
-        public void ResetTrigger(string n) => parameters.Remove(n);
-        public void Play(string state) => parameters["<state>"] = state;
     }
 
-    public class AudioClip : Object { }
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public UnityEngine.Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) { }
     }
     public static class AudioListener
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object { public bool SetFloat(string n, float v) => true; }
-    public class AudioMixerGroup : Object { }
+    // src/ names the namespace only
+    public class AudioMixer : Object { }
 }

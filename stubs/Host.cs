@@ -20,10 +20,9 @@ namespace UnityEngine
         public static List<string> BuildScenes { get; } = new List<string>();
         // called when a scene load takes effect, with the new scene's name: builds that scene's objects
         public static Action<string> SceneBuilder { get; set; }
-        // IMGUI of the last frame: window titles, labels and the buttons drawn (window/text)
+        // IMGUI of the last frame: window titles and labels
         public static List<string> GuiWindows { get; } = new List<string>();
         public static List<string> GuiLabels { get; } = new List<string>();
-        public static List<string> GuiButtons { get; } = new List<string>();
         static readonly List<(string window, string text)> guiClicks = new List<(string, string)>();
         static readonly HashSet<KeyCode> pressNext = new HashSet<KeyCode>(), releaseNext = new HashSet<KeyCode>();
         static readonly bool[] mousePressNext = new bool[3], mouseReleaseNext = new bool[3];
@@ -34,9 +33,9 @@ namespace UnityEngine
             World.Reset();
             Physics.Reset();
             EventSystem.Reset();
-            Time.timeScale = 1; Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0; Time.unscaledDeltaTime = 1f / 60;
-            Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); Input.axes.Clear();
-            Array.Clear(Input.mouse, 0, 3); Array.Clear(Input.mouseDown, 0, 3); Array.Clear(Input.mouseUp, 0, 3);
+            Time.timeScale = 1; Time.time = 0; Time.unscaledDeltaTime = 1f / 60;
+            Input.held.Clear(); Input.down.Clear(); Input.axes.Clear();
+            Array.Clear(Input.mouse, 0, 3); Array.Clear(Input.mouseDown, 0, 3);
             Input.mousePosition = Vector3.zero;
             pressNext.Clear(); releaseNext.Clear(); Array.Clear(mousePressNext, 0, 3); Array.Clear(mouseReleaseNext, 0, 3);
             PlayerPrefs.DeleteAll();
@@ -48,7 +47,7 @@ namespace UnityEngine
             SceneManager.pending = null;
             QuitRequested = false;
             Log.Clear(); Errors.Clear(); BuildScenes.Clear();
-            GuiWindows.Clear(); GuiLabels.Clear(); GuiButtons.Clear(); guiClicks.Clear();
+            GuiWindows.Clear(); GuiLabels.Clear(); guiClicks.Clear();
             SceneBuilder = null;
         }
 
@@ -70,11 +69,6 @@ namespace UnityEngine
 
         // a prefab asset: kept out of the scene, no life cycle; Instantiate makes scene clones of it
         public static GameObject Prefab(string name) => new GameObject(name, true);
-        public static void MakePrefab(GameObject g)
-        {
-            g.transform.SetParent(null, true);
-            World.SetAsset(g, true);
-        }
 
         internal static void ReportError(Exception e)
         {
@@ -106,7 +100,7 @@ namespace UnityEngine
         {
             if (!b.gameObject.activeInHierarchy) throw new InvalidOperationException("button " + b.name + " is not shown");
             EventSystem.current.SetSelectedGameObject(b.gameObject);
-            if (b.interactable) b.onClick.Invoke();
+            b.onClick.Invoke();
         }
         public static void Click(string buttonName) => Click(GameObject.Find(buttonName).GetComponent<Button>());
 
@@ -119,7 +113,6 @@ namespace UnityEngine
         public static void ClickGUI(string text, string window = null) => guiClicks.Add((window, text));
         internal static bool GuiButton(string window, string text)
         {
-            GuiButtons.Add((window == null ? "" : window + "/") + text);
             int i = guiClicks.FindIndex(c => c.text == text && (c.window == null || c.window == window));
             if (i < 0) return false;
             guiClicks.RemoveAt(i);
@@ -134,16 +127,14 @@ namespace UnityEngine
         public static void Frame(float dt = 1f / 60)
         {
             Time.unscaledDeltaTime = dt;
-            Time.unscaledTime += dt;
             Time.time += dt * Time.timeScale;
-            Time.frameCount++;
             foreach (var k in pressNext) { if (!Input.held.Contains(k)) Input.down.Add(k); Input.held.Add(k); }
-            foreach (var k in releaseNext) { if (Input.held.Remove(k)) Input.up.Add(k); }
+            foreach (var k in releaseNext) Input.held.Remove(k);
             pressNext.Clear(); releaseNext.Clear();
             for (int b = 0; b < 3; b++)
             {
                 if (mousePressNext[b] && !Input.mouse[b]) { Input.mouse[b] = true; Input.mouseDown[b] = true; }
-                if (mouseReleaseNext[b] && Input.mouse[b]) { Input.mouse[b] = false; Input.mouseUp[b] = true; }
+                if (mouseReleaseNext[b]) Input.mouse[b] = false;
                 mousePressNext[b] = mouseReleaseNext[b] = false;
             }
 
@@ -163,12 +154,12 @@ namespace UnityEngine
             foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "Update");
             World.RunInvokes();
             foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "LateUpdate");
-            GuiWindows.Clear(); GuiLabels.Clear(); GuiButtons.Clear();
+            GuiWindows.Clear(); GuiLabels.Clear();
             foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "OnGUI");
             guiClicks.Clear();
 
-            Input.down.Clear(); Input.up.Clear();
-            Array.Clear(Input.mouseDown, 0, 3); Array.Clear(Input.mouseUp, 0, 3);
+            Input.down.Clear();
+            Array.Clear(Input.mouseDown, 0, 3);
             World.RunDestroys();
             if (SceneManager.pending is SceneManagement.Scene next)
             {

@@ -14,11 +14,8 @@ namespace TMPro
     {
         [SerializeField] string m_text = "";
         public string text { get => m_text; set => m_text = value ?? ""; }
-        public float fontSize { get; set; } = 36;
-        public void SetText(string t) => text = t;
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     // the same state as uGUI's Dropdown
     public class TMP_Dropdown : UnityEngine.UI.Dropdown { }
@@ -46,14 +43,9 @@ namespace Cinemachine
     {
         public int m_Priority = 10;
         public int Priority { get => m_Priority; set => m_Priority = value; }
-        public Transform Follow, LookAt;
     }
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase { }
-    public class CinemachineFreeLook : CinemachineVirtualCameraBase
-    {
-        [Serializable] public struct AxisState { public float Value; public float m_MaxSpeed; public string m_InputAxisName; }
-        public AxisState m_XAxis, m_YAxis;
-    }
+    public class CinemachineFreeLook : CinemachineVirtualCameraBase { }
 }
 
 namespace UnityEngine.VFX
@@ -62,8 +54,7 @@ namespace UnityEngine.VFX
     {
         public float playRate { get; set; } = 1f;
         public bool isPlaying { get; private set; }
-        public int playCount { get; private set; }
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void Reinit() { isPlaying = false; playRate = 1f; }
     }
@@ -71,7 +62,6 @@ namespace UnityEngine.VFX
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
     public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
 }
 
@@ -83,6 +73,5 @@ namespace UnityEngine.Serialization
 
 namespace UnityStandardAssets.Characters.ThirdPerson
 {
-    public class ThirdPersonCharacter : MonoBehaviour { }
     public class ThirdPersonUserControl : MonoBehaviour { }
 }

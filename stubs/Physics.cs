@@ -7,25 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public struct LayerMask
     {
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static string LayerToName(int layer) => layer == 0 ? "Default" : layer == 2 ? "Ignore Raycast" : layer == 5 ? "UI" : "";
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, extents;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-        public Vector3 size => extents * 2;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
     // an oriented box in world space
@@ -93,16 +80,6 @@ namespace UnityEngine
             Vector3 s = t.lossyScale;
             return new Box { c = t.position, half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2, axes = new[] { r * Vector3.right, r * Vector3.up, r * Vector3.forward } };
         }
-        public Bounds bounds
-        {
-            get
-            {
-                Box b = WorldBox();
-                Vector3 e = Vector3.zero;
-                for (int i = 0; i < 3; i++) e += new Vector3(Math.Abs(b.axes[i].x), Math.Abs(b.axes[i].y), Math.Abs(b.axes[i].z)) * b.half[i];
-                return new Bounds(b.c, e * 2);
-            }
-        }
         internal bool Live => !destroyed && enabledFlag && gameObject.InScene && gameObject.activeInHierarchy;
     }
 
@@ -133,19 +110,12 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { public bool convex { get; set; } }
-
     public class CharacterController : Collider
     {
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
         public Vector3 center { get; set; } = Vector3.zero;
-        public float stepOffset { get; set; } = 0.3f;
-        public float slopeLimit { get; set; } = 45f;
-        public float skinWidth { get; set; } = 0.08f;
-        public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
+        float stepOffset = 0.3f;
 
         // an upright box of its height and radius
         internal override Box WorldBox() => BoxAt(transform.position);
@@ -156,13 +126,12 @@ namespace UnityEngine
             return new Box { c = p + Vector3.Scale(s, center), half = new Vector3(r, h, r), axes = new[] { Vector3.right, Vector3.up, Vector3.forward } };
         }
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
-            Vector3 start = transform.position, p = start;
+            Vector3 p = transform.position;
             var solids = Physics.Live().Where(c => !c.isTrigger && !c.transform.IsChildOf(transform) && !transform.IsChildOf(c.transform)).ToList();
             var ignored = solids.Where(c => BoxAt(p).Overlaps(c.WorldBox(), -1e-3f)).ToList();
             solids = solids.Except(ignored).ToList();
-            CollisionFlags flags = CollisionFlags.None;
             Vector3 h = new Vector3(motion.x, 0, motion.z);
             if (h.sqrMagnitude > 0)
             {
@@ -171,23 +140,14 @@ namespace UnityEngine
                 {
                     // step up onto a low edge, as a character climbs a step
                     Vector3 up = Sweep(p, Vector3.up * stepOffset, solids, out _);
-                    Vector3 across = Sweep(up, h, solids, out bool blocked2);
+                    Vector3 across = Sweep(up, h, solids, out _);
                     Vector3 down = Sweep(across, Vector3.down * (up.y - p.y), solids, out _);
-                    if ((down - p).sqrMagnitude > (moved - p).sqrMagnitude + 1e-8f) { moved = down; blocked = blocked2; }
-                    if (blocked) flags |= CollisionFlags.Sides;
+                    if ((down - p).sqrMagnitude > (moved - p).sqrMagnitude + 1e-8f) moved = down;
                 }
                 p = moved;
             }
-            if (motion.y != 0)
-            {
-                p = Sweep(p, new Vector3(0, motion.y, 0), solids, out bool blocked);
-                if (blocked) flags |= motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
-            }
-            isGrounded = (flags & CollisionFlags.Below) != 0;
-            collisionFlags = flags;
+            if (motion.y != 0) p = Sweep(p, new Vector3(0, motion.y, 0), solids, out _);
             transform.position = p;
-            velocity = Time.deltaTime > 0 ? (p - start) / Time.deltaTime : Vector3.zero;
-            return flags;
         }
 
         Vector3 Sweep(Vector3 p, Vector3 d, List<Collider> solids, out bool blocked)
@@ -205,35 +165,17 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode)
+        // a push away from the point, fading to nothing at the radius
+        public void AddExplosionForce(float force, Vector3 at, float radius)
         {
             if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += f / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += f * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
-                default: velocity += f; break;
-            }
-        }
-        public void AddExplosionForce(float force, Vector3 at, float radius) => AddExplosionForce(force, at, radius, 0, ForceMode.Force);
-        public void AddExplosionForce(float force, Vector3 at, float radius, float upwards) => AddExplosionForce(force, at, radius, upwards, ForceMode.Force);
-        public void AddExplosionForce(float force, Vector3 at, float radius, float upwards, ForceMode mode)
-        {
-            Vector3 d = transform.position - (at - Vector3.up * upwards);
+            Vector3 d = transform.position - at;
             float dist = d.magnitude;
             if (radius > 0 && dist > radius) return;
             float falloff = radius > 0 ? 1 - dist / radius : 1;
-            Vector3 dir = dist > 1e-5f ? d / dist : Vector3.up;
-            AddForce(dir * force * falloff, mode);
+            velocity += (dist > 1e-5f ? d / dist : Vector3.up) * force * falloff * Time.fixedDeltaTime;
         }
         internal void Step(float dt)
         {
@@ -249,24 +191,17 @@ namespace UnityEngine
         public Collider collider => other;
         public GameObject gameObject => other.gameObject;
         public Transform transform => other.transform;
-        public Rigidbody rigidbody => other.attachedRigidbody;
-        public Vector3 relativeVelocity => Vector3.zero;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = ~0;
+        const int DefaultRaycastLayers = ~4, AllLayers = ~0;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         internal const float ContactMargin = 0.02f;
         static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
@@ -278,26 +213,22 @@ namespace UnityEngine
 
         public static void SyncTransforms() { }
 
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray.origin, ray.direction, out hit, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
-        // the nearest enabled collider on an active object, triggers included; a collider the ray starts in is not hit
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
+        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray.origin, ray.direction, out hit, maxDistance);
+        // the nearest enabled collider on an active object (not on the Ignore Raycast layer), triggers included; a
+        // collider the ray starts in is not hit
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
         {
             hit = default;
             Vector3 dir = direction.normalized;
             float best = float.PositiveInfinity;
             foreach (var c in Live())
             {
-                if (!InMask(c, layerMask)) continue;
+                if (!InMask(c, DefaultRaycastLayers)) continue;
                 Box b = c.WorldBox();
                 if (b.Contains(origin)) continue;
                 float t = b.Ray(origin, dir, maxDistance);
-                if (t >= 0 && t < best) { best = t; hit = new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = -dir }; }
+                if (t >= 0 && t < best) { best = t; hit = new RaycastHit { collider = c }; }
             }
             return hit.collider != null;
         }
@@ -305,7 +236,6 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
             Live().Where(c => InMask(c, layerMask) && c.WorldBox().SqrDistance(position) <= radius * radius).ToArray();
-        public static bool CheckSphere(Vector3 position, float radius) => OverlapSphere(position, radius).Length > 0;
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) => OverlapSphere(position, radius, layerMask).Length > 0;
 
         // one physics step: bodies move, then touching pairs get their messages (Exit, then Enter, then Stay)

@@ -11,20 +11,17 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
     {
         internal static Scene active = new Scene { name = "", buildIndex = -1 };
         internal static Scene? pending;
-        public static int sceneCountInBuildSettings => Host.BuildScenes.Count;
         public static Scene GetActiveScene() => active;
         public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
         public static void LoadScene(string name, LoadSceneMode mode) =>
             pending = new Scene { name = name, buildIndex = Host.BuildScenes.IndexOf(name) };
-        public static void LoadScene(int index) => LoadScene(index, LoadSceneMode.Single);
-        public static void LoadScene(int index, LoadSceneMode mode) =>
+        public static void LoadScene(int index) =>
             pending = new Scene { name = index >= 0 && index < Host.BuildScenes.Count ? Host.BuildScenes[index] : "Scene " + index, buildIndex = index };
     }
 }

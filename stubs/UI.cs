@@ -24,8 +24,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { InvokePersistent(null); foreach (var l in listeners.ToList()) l(); }
     }
 
@@ -33,8 +31,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 v) { InvokePersistent(new object[] { v }); foreach (var l in listeners.ToList()) l(v); }
     }
 }
@@ -59,39 +55,21 @@ namespace UnityEngine.UI
     using UnityEngine.Events;
     using UnityEngine.EventSystems;
 
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
 
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
     public class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
-    {
-        public Sprite sprite;
-        public float fillAmount = 1f;
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-    }
-
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
-    }
+    public class Image : MaskableGraphic { }
+    public class RawImage : MaskableGraphic { }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable
     {
@@ -109,22 +87,20 @@ namespace UnityEngine.UI
             get => m_IsOn;
             set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
         }
-        public void SetIsOnWithoutNotify(bool v) => m_IsOn = v;
     }
 
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0f, maxValue = 1f;
-        public bool wholeNumbers;
+        public float maxValue = 1f;
         [SerializeField] float m_Value;
         public float value
         {
             get => m_Value;
             set
             {
-                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                float v = Mathf.Clamp(value, 0, maxValue);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
@@ -134,13 +110,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
         [SerializeField] string m_Text = "";
-        public string text { get => m_Text; set { m_Text = value ?? ""; onValueChanged.Invoke(m_Text); } }
-        public Text textComponent;
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
     public class Dropdown : Selectable
@@ -149,7 +120,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
@@ -174,21 +144,6 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour, IRectComponent
     {
-        public int sortingOrder { get; set; }
-        public Camera worldCamera { get; set; }
-    }
-
-    public class GUIStyle
-    {
-        public int fontSize { get; set; }
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { fontSize = other?.fontSize ?? 0; }
-    }
-
-    public class GUIContent
-    {
-        public string text;
-        public GUIContent(string t) { text = t; }
     }
 
     // IMGUI: windows run their function at once; labels are recorded; a button reports the host's click
@@ -196,9 +151,6 @@ namespace UnityEngine
     {
         public delegate void WindowFunction(int id);
         internal static string window;
-        public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static int depth { get; set; }
         public static Rect Window(int id, Rect r, WindowFunction func, string title)
         {
             string outer = window;
@@ -207,14 +159,7 @@ namespace UnityEngine
             try { func(id); } finally { window = outer; }
             return r;
         }
-        public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style) => Window(id, r, func, title);
         public static void Label(Rect r, string text) => Host.GuiLabels.Add(text);
-        public static void Label(Rect r, string text, GUIStyle style) => Host.GuiLabels.Add(text);
-        public static void Box(Rect r, string text) => Host.GuiLabels.Add(text);
         public static bool Button(Rect r, string text) => Host.GuiButton(window, text);
-        public static bool Button(Rect r, string text, GUIStyle style) => Host.GuiButton(window, text);
-        public static void DragWindow() { }
-        public static void DragWindow(Rect r) { }
-        public static void FocusWindow(int id) { }
     }
 }

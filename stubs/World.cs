@@ -12,13 +12,12 @@ namespace UnityEngine
     {
         public MonoBehaviour target;
         public string method;
-        public float at, repeat;
+        public float at;
     }
 
     internal static class World
     {
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static bool buildingAsset;
         internal static bool loading;      // a scene is being built: Awake waits for the whole scene
         internal static bool collidersDirty = true;
         internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
@@ -31,7 +30,6 @@ namespace UnityEngine
             objects.Clear();
             invokes.Clear();
             destroys.Clear();
-            buildingAsset = false;
             loading = false;
             collidersDirty = true;
         }
@@ -113,8 +111,8 @@ namespace UnityEngine
             collidersDirty = true;
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat) =>
-            invokes.Add(new PendingInvoke { target = target, method = method, at = Time.time + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay) =>
+            invokes.Add(new PendingInvoke { target = target, method = method, at = Time.time + delay });
 
         internal static void RunInvokes()
         {
@@ -122,9 +120,8 @@ namespace UnityEngine
             {
                 var due = invokes.Where(i => i.at <= Time.time + 1e-6f).OrderBy(i => i.at).FirstOrDefault();
                 if (due == null) return;
-                if (due.repeat > 0) due.at += due.repeat; else invokes.Remove(due);
-                if (due.target == null) { invokes.Remove(due); continue; }
-                Call(due.target, due.method);
+                invokes.Remove(due);
+                if (due.target != null) Call(due.target, due.method);
             }
         }
 
@@ -184,10 +181,9 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(GameObject from, GameObject to)>();
-            bool asset = buildingAsset;
             GameObject CloneGo(GameObject from, Transform into)
             {
-                var to = new GameObject(from.name, asset) { tag = from.tag, layer = from.layer };
+                var to = new GameObject(from.name, false) { tag = from.tag, layer = from.layer };
                 to.activeSelfFlag = from.activeSelfFlag;
                 map[from] = to;
                 for (int i = 1; i < from.components.Count; i++)
@@ -202,7 +198,6 @@ namespace UnityEngine
                 var tt = to.transform;
                 map[ft] = tt;
                 tt.lpos = ft.lpos; tt.lrot = ft.lrot; tt.lscale = ft.lscale;
-                if (ft is RectTransform fr && tt is RectTransform tr) { tr.sizeDelta = fr.sizeDelta; tr.anchorMin = fr.anchorMin; tr.anchorMax = fr.anchorMax; tr.pivot = fr.pivot; }
                 if (into != null) { tt.parentT = into; into.children.Add(tt); }
                 pairs.Add((from, to));
                 foreach (var child in ft.children.ToList())
@@ -224,7 +219,7 @@ namespace UnityEngine
             }
             else if (pos.HasValue) { root.transform.lpos = pos.Value; root.transform.lrot = rot.Value; }
             collidersDirty = true;
-            if (!root.asset && !loading)
+            if (!loading)
                 foreach (var (_, to) in pairs)
                     if (to.activeInHierarchy)
                         foreach (var c in to.components.ToList()) Wake(c);

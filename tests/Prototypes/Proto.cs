@@ -50,7 +50,7 @@ static class Proto
     public static Button Button(string name)
     {
         var b = Add<Button>(name);
-        b.targetGraphic = b.gameObject.AddComponent<Image>();
+        b.gameObject.AddComponent<Image>();
         return b;
     }
 
