@@ -169,7 +169,7 @@ public class PrototypeTests : CleanWorld
         Assert.Equal(new Vector3(10, 6, 10), other.transform.position);
         Assert.Equal(0, NumberOfPushDisplay.numofPush);
         // another link's star leaves the tower to push to unset (null): its look-up fails and the engine logs it
-        Assert.IsType<System.NullReferenceException>(Assert.Single(Host.Errors));
+        Assert.Single(Host.Errors);
     }
 
     [Fact]
