@@ -117,7 +117,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(t, true);
             c.go = this;
             components.Add(c);
-            if (c is Collider || c is CharacterController) World.collidersDirty = true;
             if (wake && InScene && activeInHierarchy && !World.loading) World.Wake(c);
             return c;
         }
@@ -218,7 +217,7 @@ namespace UnityEngine
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition { get => lpos; set { lpos = value; World.collidersDirty = true; } }
+        public Vector3 localPosition { get => lpos; set => lpos = value; }
         public Quaternion localRotation { get => lrot; set => lrot = value.Normalized(); }
         public Vector3 localScale { get => lscale; set => lscale = value; }
         public Vector3 localEulerAngles { get => lrot.eulerAngles; set => lrot = Quaternion.Euler(value); }
@@ -267,7 +266,6 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 lscale = new Vector3(ps.x == 0 ? ws.x : ws.x / ps.x, ps.y == 0 ? ws.y : ws.y / ps.y, ps.z == 0 ? ws.z : ws.z / ps.z);
             }
-            World.collidersDirty = true;
             if (go.InScene && wasActive != go.activeInHierarchy) World.ActivationChanged(go, !wasActive);
         }
 

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new List<GameObject>();
         internal static bool loading;      // a scene is being built: Awake waits for the whole scene
-        internal static bool collidersDirty = true;
         internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -31,7 +30,6 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             loading = false;
-            collidersDirty = true;
         }
 
         internal static void Register(GameObject g) => objects.Add(g);
@@ -97,7 +95,6 @@ namespace UnityEngine
                     else if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
                 }
             }
-            collidersDirty = true;
         }
 
         internal static void SetAsset(GameObject g, bool asset)
@@ -108,7 +105,6 @@ namespace UnityEngine
                 if (asset) objects.Remove(t.gameObject);
                 else if (!objects.Contains(t.gameObject)) objects.Add(t.gameObject);
             }
-            collidersDirty = true;
         }
 
         internal static void AddInvoke(MonoBehaviour target, string method, float delay) =>
@@ -151,14 +147,12 @@ namespace UnityEngine
                     objects.Remove(t.gameObject);
                 }
                 g.transform.parentT?.children.Remove(g.transform);
-                collidersDirty = true;
             }
             else if (obj is Component c)
             {
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 EndComponent(c, c.gameObject.activeInHierarchy);
                 c.gameObject.components.Remove(c);
-                collidersDirty = true;
             }
             else obj.destroyed = true;
         }
@@ -218,7 +212,6 @@ namespace UnityEngine
                 else { root.transform.lpos = src.transform.lpos; root.transform.lrot = src.transform.lrot; root.transform.SetParent(parent, false); }
             }
             else if (pos.HasValue) { root.transform.lpos = pos.Value; root.transform.lrot = rot.Value; }
-            collidersDirty = true;
             if (!loading)
                 foreach (var (_, to) in pairs)
                     if (to.activeInHierarchy)
