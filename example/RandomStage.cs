@@ -185,7 +185,6 @@ public class RandomStage
         gen.item = itemPrefab;
         gen.arrow = arrowPrefab;
         gen.canvas = canvas.GetComponent<Canvas>();
-        gen.destroyedBridge = null;
         var builder = n.AddComponent<buildBridge>();
         builder.woodParts = new List<GameObject> { WoodPart("WoodPart1", false), WoodPart("WoodPart2", false) };
         builder.brokenWoodParts = new List<GameObject> { WoodPart("BrokenWoodPart1", true), WoodPart("BrokenWoodPart2", true) };
