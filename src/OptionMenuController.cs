@@ -62,6 +62,7 @@ public class OptionMenuController : MonoBehaviour
     }
     public void OKInMainmenuPopupOnClick()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Start Menu", LoadSceneMode.Single);
     }
     public void CancelInMainmenuPopupOnClick()

@@ -54,16 +54,34 @@ namespace UnityEngine
         // separating axis test; margin > 0 counts boxes that touch, < 0 needs real overlap
         public bool Overlaps(Box b, float margin)
         {
+            foreach (var ax in TestAxes(b)) if (Overlap(b, ax) < -margin) return false;
+            return true;
+        }
+        // the shortest shift along a separating axis that takes this box out of b; zero if they don't overlap
+        public Vector3 PushOut(Box b)
+        {
+            Vector3 shift = Vector3.zero;
+            float least = float.PositiveInfinity;
+            foreach (var ax in TestAxes(b))
+            {
+                float o = Overlap(b, ax);
+                if (o <= 0) return Vector3.zero;
+                if (o < least) { least = o; shift = ax * (Vector3.Dot(b.c - c, ax) > 0 ? -o : o); }
+            }
+            return shift;
+        }
+        List<Vector3> TestAxes(Box b)
+        {
             var tests = new List<Vector3>(axes.Concat(b.axes));
             foreach (var x in axes) foreach (var y in b.axes) { var cr = Vector3.Cross(x, y); if (cr.sqrMagnitude > 1e-8f) tests.Add(cr.normalized); }
-            Vector3 d = b.c - c;
-            foreach (var ax in tests)
-            {
-                float ra = 0, rb = 0;
-                for (int i = 0; i < 3; i++) { ra += half[i] * Math.Abs(Vector3.Dot(axes[i], ax)); rb += b.half[i] * Math.Abs(Vector3.Dot(b.axes[i], ax)); }
-                if (Math.Abs(Vector3.Dot(d, ax)) > ra + rb + margin) return false;
-            }
-            return true;
+            return tests;
+        }
+        // how far the two boxes' shadows on the axis overlap (negative: the gap between them)
+        float Overlap(Box b, Vector3 ax)
+        {
+            float ra = 0, rb = 0;
+            for (int i = 0; i < 3; i++) { ra += half[i] * Math.Abs(Vector3.Dot(axes[i], ax)); rb += b.half[i] * Math.Abs(Vector3.Dot(b.axes[i], ax)); }
+            return ra + rb - Math.Abs(Vector3.Dot(b.c - c, ax));
         }
     }
 
@@ -130,6 +148,8 @@ namespace UnityEngine
         {
             Vector3 p = transform.position;
             var solids = Physics.Live().Where(c => !c.isTrigger && !c.transform.IsChildOf(transform) && !transform.IsChildOf(c.transform)).ToList();
+            // pushed out of a solid it stands in first, as Unity's controller recovers from an overlap
+            foreach (var c in solids) p += BoxAt(p).PushOut(c.WorldBox());
             var ignored = solids.Where(c => BoxAt(p).Overlaps(c.WorldBox(), -1e-3f)).ToList();
             solids = solids.Except(ignored).ToList();
             Vector3 h = new Vector3(motion.x, 0, motion.z);

@@ -67,6 +67,12 @@ public class BridgeTests : Stage3D
         Assert.True(G.standingOnBridge);
         Assert.False(ab.transform.Find("WallA").GetComponent<Collider>().isTrigger);    // behind: solid
         Assert.True(ab.transform.Find("WallB").GetComponent<Collider>().isTrigger);
+        var wallA = ab.transform.Find("WallA");
+        float Past() => Vector3.Dot(Character.position - wallA.position, (B.transform.position - A.transform.position).normalized);
+        Host.SetAxis("Vertical", -1);                       // turning back at once: the closed wall holds
+        for (int i = 0; i < 60; i++) Host.Frame();
+        Assert.InRange(Past(), 0.45f, 1f);
+        Host.SetAxis("Vertical", 1);
 
         for (int i = 0; i < 600 && ab != null; i++) Host.Frame();
         Host.SetAxis("Vertical", 0);

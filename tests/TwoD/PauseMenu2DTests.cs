@@ -90,6 +90,7 @@ public class PauseMenu2DTests : CleanWorld
         Host.Click(Get(ok));
         Host.Frame();
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);   // the next scene runs
     }
 
     [Fact]
