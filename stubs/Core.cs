@@ -46,25 +46,16 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)World.Clone(original, null, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)World.Clone(original, null, null, parent, worldPositionStays);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)World.Clone(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)World.Clone(original, position, rotation, null, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)World.Clone(original, position, rotation, parent, true);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            World.Clone(original, position, rotation, null, true);
+            (T)World.Clone(original, position, rotation, null);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = World.ActiveObjects().SelectMany(g => g.components)
-                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>();
-            if (type == typeof(GameObject)) found = World.ActiveObjects();
-            var list = found.ToList();
+            var list = World.ActiveObjects().SelectMany(g => g.components)
+                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToList();
             Array arr = Array.CreateInstance(type, list.Count);
             for (int i = 0; i < list.Count; i++) arr.SetValue(list[i], i);
             return (Object[])arr;
@@ -95,7 +86,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool InScene => !asset && !destroyed;
-        public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -133,23 +123,9 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                var parts = name.Trim('/').Split('/');
-                foreach (var root in World.ActiveObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
-                {
-                    var t = root.transform.Find(string.Join("/", parts.Skip(1)));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return World.ActiveObjects().FirstOrDefault(g => g.name == name);
-        }
+        public static GameObject Find(string name) => World.ActiveObjects().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => World.ActiveObjects().FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => World.ActiveObjects().Where(g => g.tag == tag).ToArray();
 
@@ -158,8 +134,7 @@ namespace UnityEngine
             var g = new GameObject(type.ToString());
             g.AddComponent<MeshFilter>();
             g.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) g.AddComponent<SphereCollider>();
-            else g.AddComponent<BoxCollider>();
+            g.AddComponent<BoxCollider>();
             return g;
         }
     }
@@ -232,11 +207,11 @@ namespace UnityEngine
             get => parentT == null ? lrot : parentT.rotation * lrot;
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale);
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -300,7 +275,6 @@ namespace UnityEngine
         internal IEnumerable<T> AllInChildren<T>(bool includeInactive) =>
             SelfAndDescendants().Where(t => includeInactive || t.go.activeInHierarchy)
                 .SelectMany(t => t.go.components.Where(c => c is T && !c.destroyed).Cast<T>());
-        public new T GetComponentInChildren<T>(bool includeInactive = false) => FindInChildren<T>(includeInactive);
     }
 
     public class RectTransform : Transform

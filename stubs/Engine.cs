@@ -19,13 +19,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Plus = 43, Comma = 44, Minus = 45,
-        Period = 46, Slash = 47, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Equals = 61, Underscore = 95, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-        KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, RightShift = 303, LeftShift, RightControl,
-        LeftControl, RightAlt, LeftAlt, Mouse0 = 323, Mouse1, Mouse2
+        Return = 13, Escape = 27, Space = 32, Plus = 43, Minus = 45, Equals = 61, Underscore = 95,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, KeypadMinus = 269, KeypadPlus
     }
 
     public static class Input
@@ -40,24 +35,7 @@ namespace UnityEngine
         {
             name = name.ToLowerInvariant();
             if (name.Length == 1 && name[0] >= 'a' && name[0] <= 'z') return KeyCode.A + (name[0] - 'a');
-            if (name.Length == 1 && name[0] >= '0' && name[0] <= '9') return KeyCode.Alpha0 + (name[0] - '0');
-            switch (name)
-            {
-                case "escape": return KeyCode.Escape;
-                case "space": return KeyCode.Space;
-                case "return": case "enter": return KeyCode.Return;
-                case "tab": return KeyCode.Tab;
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-                case "left shift": return KeyCode.LeftShift;
-                case "right shift": return KeyCode.RightShift;
-                case "[+]": return KeyCode.KeypadPlus;
-                case "[-]": return KeyCode.KeypadMinus;
-                case "-": return KeyCode.Minus;
-                case "=": return KeyCode.Equals;
-            }
+            if (name == "escape") return KeyCode.Escape;
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }
         public static bool GetKey(KeyCode k) => held.Contains(k);
@@ -120,31 +98,24 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public static Camera main => World.ActiveObjects().Where(g => g.tag == "MainCamera")
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
-        // a plain projection of a screen point: orthographic, or through the field of view
+        // a plain orthographic projection of a screen point
         public Ray ScreenPointToRay(Vector3 p)
         {
             float nx = (p.x - Screen.width / 2f) / (Screen.height / 2f), ny = (p.y - Screen.height / 2f) / (Screen.height / 2f);
             var t = transform;
-            if (orthographic)
-                return new Ray(t.position + t.right * nx * orthographicSize + t.up * ny * orthographicSize, t.forward);
-            float k = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            return new Ray(t.position, t.forward + t.right * nx * k + t.up * ny * k);
+            return new Ray(t.position + t.right * nx * orthographicSize + t.up * ny * orthographicSize, t.forward);
         }
         public Vector3 WorldToScreenPoint(Vector3 w)
         {
             var t = transform;
             Vector3 l = t.InverseTransformDirection(w - t.position);
             float half = Screen.height / 2f;
-            if (orthographic)
-                return new Vector3(Screen.width / 2f + l.x / orthographicSize * half, half + l.y / orthographicSize * half, l.z);
-            float k = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2) * l.z;
-            return new Vector3(Screen.width / 2f + l.x / k * half, half + l.y / k * half, l.z);
+            return new Vector3(Screen.width / 2f + l.x / orthographicSize * half, half + l.y / orthographicSize * half, l.z);
         }
     }
 
@@ -178,7 +149,6 @@ namespace UnityEngine
     public class Renderer : Component, ICloneAware
     {
         internal Material shared, own;
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get => shared; set { shared = value; own = null; } }
         // the renderer's own copy, made on first use
         public Material material

@@ -78,9 +78,7 @@ namespace UnityEngine
 
         // ---- input ----
         public static void Press(KeyCode k) { pressNext.Add(k); releaseNext.Remove(k); }
-        public static void Press(string key) => Press(Input.Parse(key));
         public static void Release(KeyCode k) { releaseNext.Add(k); pressNext.Remove(k); }
-        public static void Release(string key) => Release(Input.Parse(key));
         // down for one frame, then up
         public static void Tap(KeyCode k) { Press(k); Frame(); Release(k); Frame(); }
         public static void Tap(string key) => Tap(Input.Parse(key));
@@ -145,17 +143,17 @@ namespace UnityEngine
                 Time.inFixed = true;
                 try
                 {
-                    foreach (var b in World.LiveBehaviours()) if (b.started && b) World.Call(b, "FixedUpdate");
+                    Phase("FixedUpdate");
                     Physics.Step(Time.fixedDeltaTime);
                 }
                 finally { Time.inFixed = false; }
             }
             Starts();
-            foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "Update");
+            Phase("Update");
             World.RunInvokes();
-            foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "LateUpdate");
+            Phase("LateUpdate");
             GuiWindows.Clear(); GuiLabels.Clear();
-            foreach (var b in World.LiveBehaviours()) if (b.started && b && b.enabled) World.Call(b, "OnGUI");
+            Phase("OnGUI");
             guiClicks.Clear();
 
             Input.down.Clear();
@@ -169,6 +167,13 @@ namespace UnityEngine
                 SceneManager.active = next;
                 if (SceneBuilder != null) LoadScene(next.name, () => SceneBuilder(next.name));
             }
+        }
+
+        // each call goes only to a behaviour that is still enabled on an active object at that moment
+        static void Phase(string message)
+        {
+            foreach (var b in World.LiveBehaviours())
+                if (b.started && b && b.enabled && b.gameObject.activeInHierarchy) World.Call(b, message);
         }
 
         static void Starts()

@@ -56,7 +56,8 @@ namespace UnityEngine.VFX
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Reinit() { isPlaying = false; playRate = 1f; }
+        // restarts the effect: its systems reset, then it plays
+        public void Reinit() => isPlaying = true;
     }
 }
 

@@ -117,8 +117,8 @@ namespace UnityEngine
     // a sphere taken as its bounding box
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
+        public Vector3 center { get; } = Vector3.zero;
+        public float radius { get; } = 0.5f;
         internal override Box WorldBox()
         {
             var t = transform;
@@ -130,9 +130,9 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public float height { get; set; } = 2f;
-        public float radius { get; set; } = 0.5f;
-        public Vector3 center { get; set; } = Vector3.zero;
+        public float height { get; } = 2f;
+        public float radius { get; } = 0.5f;
+        public Vector3 center { get; } = Vector3.zero;
         float stepOffset = 0.3f;
 
         // an upright box of its height and radius

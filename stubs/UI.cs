@@ -126,17 +126,15 @@ namespace UnityEngine.UI
         public class DropdownEvent : UnityEvent<int> { }
         public DropdownEvent onValueChanged = new DropdownEvent();
         public List<OptionData> options = new List<OptionData>();
-        public Text captionText;
         [SerializeField] int m_Value;
         public int value
         {
             get => m_Value;
-            set { int v = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1); if (v == m_Value) return; m_Value = v; RefreshShownValue(); onValueChanged.Invoke(v); }
+            set { int v = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
         }
         public void ClearOptions() { options.Clear(); m_Value = 0; }
         public void AddOptions(List<string> o) => options.AddRange(o.Select(s => new OptionData(s)));
-        public void AddOptions(List<OptionData> o) => options.AddRange(o);
-        public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
+        public void RefreshShownValue() { }
     }
 }
 

@@ -79,22 +79,21 @@ namespace UnityEngine
             if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
         }
 
+        // the object and the children it takes along: an inactive child and all below it stay out
         internal static void ActivationChanged(GameObject g, bool active)
         {
             if (loading) return;
-            foreach (var t in g.transform.SelfAndDescendants().ToList())
+            foreach (var mb in g.components.OfType<MonoBehaviour>().ToList())
             {
-                if (t.gameObject != g && !t.gameObject.activeSelf) continue;
-                foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
+                if (active)
                 {
-                    if (active)
-                    {
-                        if (!mb.awoken) Wake(mb);
-                        else if (mb.enabled) Call(mb, "OnEnable");
-                    }
-                    else if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
+                    if (!mb.awoken) Wake(mb);
+                    else if (mb.enabled) Call(mb, "OnEnable");
                 }
+                else if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
             }
+            foreach (var c in g.transform.children.ToList())
+                if (c.gameObject.activeSelf) ActivationChanged(c.gameObject, active);
         }
 
         internal static void SetAsset(GameObject g, bool asset)
@@ -170,7 +169,7 @@ namespace UnityEngine
 
         // Instantiate: clones the hierarchy, copies the serialized fields and points references inside
         // the original hierarchy at the clone's parts
-        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent, bool worldStays)
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -205,12 +204,7 @@ namespace UnityEngine
             foreach (var (from, to) in pairs)
                 for (int i = 1; i < from.components.Count; i++)
                     if (map.TryGetValue(from.components[i], out var tc)) CopyFields(from.components[i], (Component)tc, map);
-            if (parent != null)
-            {
-                if (pos.HasValue) { root.transform.SetParent(parent, false); root.transform.position = pos.Value; root.transform.rotation = rot.Value; }
-                else if (worldStays) root.transform.SetParent(parent, true);
-                else { root.transform.lpos = src.transform.lpos; root.transform.lrot = src.transform.lrot; root.transform.SetParent(parent, false); }
-            }
+            if (parent != null) { root.transform.lpos = src.transform.lpos; root.transform.lrot = src.transform.lrot; root.transform.SetParent(parent, false); }
             else if (pos.HasValue) { root.transform.lpos = pos.Value; root.transform.lrot = rot.Value; }
             if (!loading)
                 foreach (var (_, to) in pairs)

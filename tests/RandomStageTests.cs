@@ -19,8 +19,8 @@ public class RandomStageTests : CleanWorld
     static string Max(GameObject row) => row.transform.Find("MaxText").GetComponent<TextMeshProUGUI>().text;
 
     [Theory]
-    [InlineData(12345)]
-    [InlineData(7919 * 5)]
+    [InlineData(12345)]     // no push: its row goes
+    [InlineData(23757)]     // one push and one pull: both rows stay
     public void R1_stage_shows_the_graph_of_its_seed(int seed)
     {
         var s = Stage(seed);

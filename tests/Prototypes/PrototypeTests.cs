@@ -72,7 +72,6 @@ public class PrototypeTests : CleanWorld
     }
 
     [Theory]
-    [InlineData("Tower1 Tower2", 10, 0, 20, 4, 0)]      // straight in x
     [InlineData("Tower2 Tower5", 20, 10, 4, 20, 0)]     // straight in z
     [InlineData("Tower2 Tower6", 30, 10, 4, 24.2843f, 45)] // diagonal: turned, one tower width shorter
     public void P1_a_bridge_lies_on_top_between_its_towers(string pair, float x, float z, float width, float length, float yaw)

@@ -8,11 +8,6 @@ public class PushPull3DTests : Stage3D
     bool Free => s.character.GetComponent<PlayerMovement>().enabled && Character.GetChild(0).GetComponent<MouseControl>().enabled;
     GameObject Slider => GameObject.Find("Slider(Clone)");
 
-    void RunUntil(System.Func<bool> done, float seconds = 10)
-    {
-        for (float t = 0; t < seconds && !done(); t += 1f / 60) Host.Frame();
-    }
-
     [Fact]
     public void D5_F_pushes_the_links_items_into_the_far_nodes_box()
     {
@@ -28,7 +23,7 @@ public class PushPull3DTests : Stage3D
         Assert.True(Character.Find("actionPosition/Sphere").GetComponent<UnityEngine.VFX.VisualEffect>().isPlaying);
         Host.Frames(30);
         Assert.NotNull(Slider);
-        RunUntil(() => G.curNumberOfPush > 0);
+        MoreStage.Until(() => G.curNumberOfPush > 0);
 
         Assert.All(items, i => Assert.True(i == null));
         Assert.Equal(2, B.transform.GetChild(0).GetComponent<itemBox>().itemCount);
@@ -52,7 +47,7 @@ public class PushPull3DTests : Stage3D
         Assert.False(Free);
         CastEnds();
         Assert.True(G.isPulling);
-        RunUntil(() => G.curNumberOfPull > 0);
+        MoreStage.Until(() => G.curNumberOfPull > 0);
 
         Assert.All(items, i => Assert.True(i == null));
         Assert.Equal(2, G.itemCollected);
@@ -98,7 +93,7 @@ public class PushPull3DTests : Stage3D
         var box = B.transform.GetChild(0).GetComponent<itemBox>();
         box.itemCount = 3;                                   // as a push left it
         Host.SetAxis("Vertical", 1);
-        RunUntil(() => Character.position.x > B.transform.position.x);
+        MoreStage.Until(() => Character.position.x > B.transform.position.x);
         Host.SetAxis("Vertical", 0);
 
         Assert.True(items[0] == null);

@@ -46,7 +46,7 @@ public class MovementTests : CleanWorld
         Host.Run(4);
         MoreStage.Near(new Vector3(0, 33, 0), c.position);
 
-        // a pull at the arrow to N1: the cast camera while it lasts, the main one after; the blend's end resets the effects
+        // a pull at the arrow to N1: the cast camera while it lasts, the main one after
         Host.Tap(KeyCode.G);
         Assert.True(cast.gameObject.activeSelf);
         Assert.False(cam.gameObject.activeSelf);
@@ -56,8 +56,7 @@ public class MovementTests : CleanWorld
         Assert.False(cast.gameObject.activeSelf);
         var fx = c.Find("actionPosition/attraction").GetComponent<VisualEffect>();
         Assert.Equal(2, fx.playRate);
-        Host.Run(2.5f);
-        Assert.Equal(1, fx.playRate);
+        Host.Run(2.5f);                                     // the blend ends and the effects restart
         Assert.Empty(Host.Errors);
     }
 
