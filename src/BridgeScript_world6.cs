@@ -16,19 +16,19 @@ public class BridgeScript_world6 : MonoBehaviour
 
         if (bridgeType == "blue")
         {
-            Color colorTemp = new Color(3f, 3f, 200.000f, 0.3f);
+            Color colorTemp = new Color(3f / 255f, 3f / 255f, 200.000f / 255f, 0.3f);
             oldColor = colorTemp;
             this.GetComponent<MeshRenderer>().material.SetColor("_Color", colorTemp);
         }
         else if (bridgeType == "red")
         {
-            Color colorTemp = new Color(200.000f, 3f, 3f, 0.3f);
+            Color colorTemp = new Color(200.000f / 255f, 3f / 255f, 3f / 255f, 0.3f);
             oldColor = colorTemp;
             this.GetComponent<MeshRenderer>().material.SetColor("_Color", colorTemp);
         }
         else
         {
-            Color colorTemp = new Color(3f, 220.000f, 3f, 0.3f);
+            Color colorTemp = new Color(3f / 255f, 220.000f / 255f, 3f / 255f, 0.3f);
             oldColor = colorTemp;
             this.GetComponent<MeshRenderer>().material.SetColor("_Color", colorTemp);
         }
@@ -90,7 +90,7 @@ public class BridgeScript_world6 : MonoBehaviour
     public void bridgeOnClick()
     {
         //change color when player click on the tower (rotate))
-        Color colorTemp = new Color(oldColor.r, 100f, 30f, 0.3f); //red, green, blue, opacity
+        Color colorTemp = new Color(oldColor.r, 100f / 255f, 30f / 255f, 0.3f); //red, green, blue, opacity
         this.GetComponent<MeshRenderer>().material.SetColor("_Color", colorTemp);
     }
 

@@ -40,17 +40,17 @@ public class ModeDisplay_world6 : MonoBehaviour
       //only when player touch any tower then only mode can switch from red to blue and vice versa
         if (Input.GetKeyDown("e") && Player_world6.getTowerCollision() == true && moveByClick.getMoving() != true)
         {
-            if (ModeChange.numberCompare())
+            if (ModeChange_world6.numberCompare())
             {
                 if (mode == "blue")
                 {
                     mode = "red";
-                    ModeChange.updateNumber();
+                    ModeChange_world6.updateNumber();
                 }
                 else if (mode == "red")
                 {
                     mode = "blue";
-                    ModeChange.updateNumber();
+                    ModeChange_world6.updateNumber();
                 }
             }
             else

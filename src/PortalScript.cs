@@ -42,9 +42,11 @@ public class PortalScript : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Escape) && portalMenuOn)
         {
            
+                Time.timeScale = 1;
                 changeColorReverse();
                 portalMenuOn = false;
                 portalMenu.SetActive(false);
+                TopUI.SetActive(true);
             
             
         }
@@ -90,7 +92,7 @@ public class PortalScript : MonoBehaviour {
     {
         if(collision.gameObject == player)
         {
-            if (Input.GetKeyDown(KeyCode.E))
+            if (Input.GetKey(KeyCode.E))
             {
                 Time.timeScale = 0;
                 portalMenu.SetActive(true);

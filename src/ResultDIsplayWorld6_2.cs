@@ -29,6 +29,6 @@ public class ResultDIsplayWorld6_2 : MonoBehaviour
     {
         Text.text =
             "Number of Bridge: " + NumberOfBridgeBuilt.getNumber() +
-            "\nNumber of Mode changed: " + ModeChange.getModeChangeUsed();
+            "\nNumber of Mode changed: " + ModeChange_world6.getModeChangeUsed();
     }
 }

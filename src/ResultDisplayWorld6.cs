@@ -29,6 +29,6 @@ public class ResultDisplayWorld6 : MonoBehaviour
         Text.text =
             "Number of Bridge: " + NumberOfBridgeBuilt.getNumber() + 
             "\nNumber of Push: " + NumberOfPush.getNumber() + 
-            "\nNumber of Mode changed: " + ModeChange.getModeChangeUsed();
+            "\nNumber of Mode changed: " + ModeChange_world6.getModeChangeUsed();
     }
 }

@@ -123,7 +123,7 @@ public class TowerScript_6_1_6_2 : MonoBehaviour
                             tower = null;
                         }
 
-                        //push the star (if the star distance is farther than 1)
+                        //push the star (if it is not over this tower already)
                         if ((GameObject.Find(this.name).transform.position.x != hit.collider.transform.position.x) || (GameObject.Find(this.name).transform.position.z != hit.collider.transform.position.z))
                         {
                             hit.collider.transform.position = hit.collider.transform.position + new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);

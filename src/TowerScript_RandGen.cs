@@ -79,6 +79,19 @@ public class TowerScript_RandGen : MonoBehaviour
 
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.G) && playerEnter)
+        {
+            if (mode == "push")
+            {
+                mode = "pull";
+                Debug.Log(mode);
+            }
+            else if (mode == "pull")
+            {
+                mode = "push";
+                Debug.Log(mode);
+            }
+        }
     }
 
     public void OnCollisionEnter(Collision collision)
@@ -103,20 +116,6 @@ public class TowerScript_RandGen : MonoBehaviour
     /// </summary>
     public void OnCollisionStay(Collision other)
     {
-        if (Input.GetKeyDown(KeyCode.G))
-        {
-            if (mode == "push")
-            {
-                mode = "pull";
-                Debug.Log(mode);
-            }
-            else if (mode == "pull")
-            {
-                mode = "push";
-                Debug.Log(mode);
-            }
-        }
-
         if (mode == "push")
         {
             // A move is not attempted while the player is walking.

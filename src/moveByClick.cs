@@ -67,7 +67,7 @@ public class moveByClick : MonoBehaviour {
 
                     if ((latestPosition.x != targetPosition.x) || (latestPosition.z != targetPosition.z))
                     {
-                        lookAtTarget = new Vector3(targetPosition.x - transform.position.x, transform.position.y, targetPosition.z - transform.position.z);
+                        lookAtTarget = new Vector3(targetPosition.x - transform.position.x, 0, targetPosition.z - transform.position.z);
                         playerRot = Quaternion.LookRotation(lookAtTarget);
 
 

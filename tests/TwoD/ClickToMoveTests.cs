@@ -37,9 +37,9 @@ public class ClickToMoveTests : CleanWorld
         Assert.Equal((0.5f, 0), (Alpha(ab), NumberOfBridgeBuilt.getNumber()));
         Host.ClickAt(ab.transform.position + Vector3.right / 2);
 
-        // the walk over it; it goes once left
+        // the walk over it, turned level towards B; it goes once left
         Walk("B");
-        Assert.True(Flat(player.transform.position, At("B")));
+        Assert.True(Flat(player.transform.position, At("B")) && System.Math.Abs(player.transform.forward.y) < 1e-4f);
         Assert.True(ab == null && bc != null);
 
         // fallen to the ground, it is put back over its last tower

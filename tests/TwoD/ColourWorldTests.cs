@@ -60,7 +60,7 @@ public class ColourWorldTests : CleanWorld
         GameObject ab = Coloured("A", "B", "red", true), ac = Coloured("A", "C", "blue", true);
         var player = Player("A", typeof(Player_world6), typeof(StarCollect2));
         var mode = Add<ModeDisplay_world6>(m => m.mode = "red");
-        Add<ModeChange>(m => m.modeChangeChance = 2);
+        var chance = Add<ModeChange_world6>(m => m.modeChangeChance = 2);
         Add<NumberOfPush>(n => n.maxNumberOfPush = 2);
         Add<NumberOfBridgeBuilt>(n => n.maxNumOfBridge = 2);
 
@@ -71,7 +71,7 @@ public class ColourWorldTests : CleanWorld
         player.transform.position -= Vector3.up / 2;
         Host.Frame();
         Host.Tap("e");
-        Assert.Equal("blue", mode.mode);
+        Assert.Equal(("blue", "Mode Change chance: 1/2"), (mode.mode, chance.Text.text));
 
         // only a star of the current type moves
         RightClick(ab);
@@ -85,6 +85,8 @@ public class ColourWorldTests : CleanWorld
         Host.ClickAt(red.transform.position + Vector3.right / 2);
         Host.ClickAt(blue.transform.position + Vector3.forward / 2);
         Assert.False(red.GetComponent<Collider>().isTrigger || blue.GetComponent<Collider>().isTrigger);
+        Assert.Equal((new Color(200f / 255, 3f / 255, 3f / 255), new Color(3f / 255, 3f / 255, 200f / 255)),
+            (red.GetComponent<MeshRenderer>().material.color, blue.GetComponent<MeshRenderer>().material.color));
         ClickTower("C");
         Host.Frames(10);
         Assert.True(blue.GetComponent<Collider>().isTrigger);

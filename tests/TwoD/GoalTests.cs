@@ -51,6 +51,11 @@ public class GoalTests : CleanWorld
         Player("A", typeof(StarCollect2));
         Add<NumberOfPush>(n => n.maxNumberOfPush = 1);
         Host.Frame();
+        // a star of another link (not one to collect) stays where it is
+        Tower("B", 8, 0);
+        var other = Star("Goal", "B");
+        RightClick(other);
+        Assert.True(Flat(other.transform.position, new Vector3(6, 0, 0)) && Host.Errors.Count == 0);
         RightClick(star);
         Assert.Equal(pushes == 1, star && Flat(star.transform.position, At("Goal")));
         Walk("Goal");

@@ -103,7 +103,7 @@ public class PushPullTests : CleanWorld
         Host.Tap("e");
         Assert.True(first.portalMenu.activeSelf);
         Host.Tap("escape");
-        Assert.True(!first.portalMenu.activeSelf && Tag("A") == Color.white);
+        Assert.True(!first.portalMenu.activeSelf && Tag("A") == Color.white && first.TopUI.activeSelf && Time.timeScale == 1);
         Assert.Empty(Host.Errors);
     }
 
