@@ -47,6 +47,11 @@ public class InputonClickButton : MonoBehaviour
 
     public void TaskOnClick()
     {
+        //no bridge without both points, nor past the maximum
+        if (start == null || end == null || numofcube == maxofbridge)
+        {
+            return;
+        }
         cube[numofcube] = GameObject.CreatePrimitive(PrimitiveType.Cube);
         cube[numofcube].gameObject.tag = "bridge";
         cube[numofcube].AddComponent<destroybridge>();

@@ -32,7 +32,7 @@ public class SettingOfGame : MonoBehaviour
         List<string> options = new List<string>();
 
         int currentResolutionIndex = 0;
-        for(int i = 0; i < resolutions2.Length; i++)
+        for(int i = 0; i < count; i++)
         {
             string option = resolutions2[i].width + " x " + resolutions2[i].height;
             options.Add(option);

@@ -7,6 +7,7 @@ public class VolumeChanged : MonoBehaviour
 {
     float newVol;
     public AudioSource BGM;
+    private static VolumeChanged kept; //the one music object kept across scenes
     // Start is called before the first frame update
     void Start()
     {
@@ -17,7 +18,16 @@ public class VolumeChanged : MonoBehaviour
 
     private void Awake()
     {
-        DontDestroyOnLoad(BGM);
+        //a scene shown again brings another copy: the kept one plays on
+        if (kept != null)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            kept = this;
+            DontDestroyOnLoad(BGM);
+        }
     }
 
     // Update is called once per frame

@@ -35,8 +35,8 @@ public class itemGeneration : MonoBehaviour
                 break;
             default :
                 List<GameObject> items1 = generateItem(targetNode1, numberOfItem1);
-                item1_node1 = items1[0];
-                item2_node1 = items1[1];
+                item1_node1 = items1?[0];
+                item2_node1 = items1?[1];
                 break;
         }
 
@@ -49,8 +49,8 @@ public class itemGeneration : MonoBehaviour
                 break;
             default :
                 List<GameObject> items2 = generateItem(targetNode2, numberOfItem2);
-                item1_node2 = items2[0];
-                item2_node2 = items2[1];
+                item1_node2 = items2?[0];
+                item2_node2 = items2?[1];
                 break;
         }
 
@@ -63,8 +63,8 @@ public class itemGeneration : MonoBehaviour
                 break;
             default :
                 List<GameObject> items3 = generateItem(targetNode3, numberOfItem3);
-                item1_node3 = items3[0];
-                item2_node3 = items3[1];
+                item1_node3 = items3?[0];
+                item2_node3 = items3?[1];
                 break;
         }   
     }

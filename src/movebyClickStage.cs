@@ -35,7 +35,7 @@ public class movebyClickStage : MonoBehaviour
             {
                 targetPosition = new Vector3(hit.collider.transform.position.x, this.transform.position.y, hit.collider.transform.position.z);
                 if(latestPosition.x != targetPosition.x || latestPosition.z != targetPosition.z){
-                    lookAtTarget = new Vector3(targetPosition.x - this.transform.position.x,this.transform.position.y,targetPosition.z - this.transform.position.z);
+                    lookAtTarget = new Vector3(targetPosition.x - this.transform.position.x,0,targetPosition.z - this.transform.position.z);
                     playerRot = Quaternion.LookRotation(lookAtTarget);
                     moving = true;
                     m_animator.SetBool("moving", true);

@@ -113,7 +113,8 @@ public class towerMechanic : MonoBehaviour
                                 tower = null;
                             }
 
-                            if (GameObject.Find(name).transform.position.x != hit.collider.transform.position.x || GameObject.Find(name).transform.position.z != hit.collider.transform.position.z)
+                            if (tower != null && (GameObject.Find(tower).transform.position.x != hit.collider.transform.position.x || GameObject.Find(tower).transform.position.z != hit.collider.transform.position.z)
+                                && (GameObject.Find(name).transform.position.x != hit.collider.transform.position.x || GameObject.Find(name).transform.position.z != hit.collider.transform.position.z))
                             {
                                 hit.collider.transform.position = hit.collider.transform.position + new Vector3(GameObject.Find(tower).transform.position.x - hit.collider.transform.position.x, 0, GameObject.Find(tower).transform.position.z - hit.collider.transform.position.z);
                                 NumberOfPushDisplay.updateNumber();

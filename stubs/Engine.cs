@@ -63,13 +63,14 @@ namespace UnityEngine
 
     public static class Screen
     {
-        internal static readonly (int w, int h)[] modes = { (800, 600), (1024, 768), (1280, 720), (1280, 1024), (1360, 768), (1366, 768), (1600, 900), (1920, 1080) };
+        static readonly (int w, int h)[] allModes = { (800, 600), (1024, 768), (1280, 720), (1280, 1024), (1360, 768), (1366, 768), (1600, 900), (1920, 1080) };
+        internal static (int w, int h)[] modes = allModes;
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
         public static bool fullScreen { get; set; } = true;
         public static Resolution[] resolutions => modes.Select(m => new Resolution { width = m.w, height = m.h }).ToArray();
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        internal static void Reset() { width = 1280; height = 720; fullScreen = true; }
+        internal static void Reset() { width = 1280; height = 720; fullScreen = true; modes = allModes; }
     }
 
     public static class Application

@@ -76,6 +76,9 @@ namespace UnityEngine
             Console.Error.WriteLine(e);
         }
 
+        // the display modes the screen offers (a clean world has the stand-in's full list)
+        public static void SetDisplayModes(params (int w, int h)[] modes) => Screen.modes = modes;
+
         // ---- input ----
         public static void Press(KeyCode k) { pressNext.Add(k); releaseNext.Remove(k); }
         public static void Release(KeyCode k) { releaseNext.Add(k); pressNext.Remove(k); }

@@ -157,12 +157,15 @@ public class MenuTests : CleanWorld
         PlayerPrefs.GetInt("fullScreen"), PlayerPrefs.GetFloat("Volume"));
 
     [Fact]
-    public void M4_an_unlisted_size_leaves_the_first_entry_chosen_and_a_saved_full_screen_ticks_the_toggle()
+    public void M4_only_the_displays_sizes_are_listed_an_unlisted_size_leaves_the_first_chosen_and_a_saved_full_screen_ticks_the_toggle()
     {
         PlayerPrefs.SetInt("fullScreen", 1);
+        Host.SetDisplayModes((1280, 720), (1600, 900), (1920, 1080));
         MenuScene.Make<AdjustingResolution>();
         var s = MenuScene.Settings(out var full, out _);
         Host.Frame();
+        // only the sizes the display has
+        Assert.Equal(new[] { "1280 x 720", "1920 x 1080" }, s.resolutionDropdown.options.Select(o => o.text));
         Assert.Equal((1600, 900), (Screen.width, Screen.height));
         Assert.Equal((0, true, true), (s.resolutionDropdown.value, full.isOn, Screen.fullScreen));
         Assert.False(PlayerPrefs.HasKey("resolution_width"));
@@ -209,5 +212,11 @@ public class MenuTests : CleanWorld
         Assert.True(m.BGM.isPlaying);
         m.ChangeVol(0.2f);
         Assert.Equal((0.2f, 0.2f), (AudioListener.volume, PlayerPrefs.GetFloat("Volume")));
+
+        // back in the scene that holds it: still the one music object
+        Host.SceneBuilder = _ => MenuScene.Make<VolumeChanged>(set: x => x.BGM = x.gameObject.AddComponent<AudioSource>());
+        SceneManager.LoadScene("Start Menu");
+        Host.Frames(2);
+        Assert.Equal(new[] { m }, Object.FindObjectsOfType<VolumeChanged>());
     }
 }

@@ -33,6 +33,22 @@ public class SelectionTests : CleanWorld
     }
 
     [Fact]
+    public void M6_a_click_on_a_tower_walks_the_player_there_turned_level_towards_it()
+    {
+        Stage2D.Camera();
+        Stage2D.Tower("A", 0, 0); Stage2D.Tower("B", 4, 0); Stage2D.Bridge("A", "B");
+        var player = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        player.transform.position = Stage2D.At("A") + new Vector3(0, 2, 0);
+        player.transform.localScale = new Vector3(1, 2, 1);
+        player.AddComponent<Rigidbody>().isKinematic = true;
+        player.AddComponent<Animator>();
+        player.AddComponent<movebyClickStage>();
+        Host.Frame();
+        Stage2D.Walk("B");
+        Assert.True(Stage2D.Flat(player.transform.position, Stage2D.At("B")) && Math.Abs(player.transform.forward.y) < 1e-4f);
+    }
+
+    [Fact]
     public void M6_a_bridge_to_a_world_whose_stages_are_not_cleared_is_see_through_and_a_click_tells_which_until_OK()
     {
         PlayerPrefs.SetInt("Stage 1-4", 1);

@@ -96,6 +96,11 @@ public class PrototypeTests : CleanWorld
         ui.userInput = Proto.Add<InputField>(); ui.userInput2 = Proto.Add<InputField>();
         ui.buttonclick = Proto.Button("OK"); ui.buttonclick2 = Proto.Button("Build");
         Host.Frame();
+        // Build before the points are taken, or with a name that no tower has: nothing is built
+        Host.Click(ui.buttonclick2);
+        ui.userInput.text = "Tower1"; ui.userInput2.text = "Tower9";
+        Host.Click(ui.buttonclick); Host.Click(ui.buttonclick2);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("bridge"));
         foreach (var (a, b) in new[] { ("Tower1", "Tower2"), ("Tower2", "Tower5"), ("Tower2", "Tower6") })
         {
             ui.userInput.text = a; ui.userInput2.text = b;
@@ -111,6 +116,9 @@ public class PrototypeTests : CleanWorld
         Assert.Equal(new Vector3(30, 9.8f, 10), bridges[2].position);
         Assert.Equal(new Vector3(7, 0.05f, Mathf.Sqrt(800) - 10), bridges[2].localScale);
         Assert.Equal(45, bridges[2].eulerAngles.y, 3);
+        // ten bridges at most
+        for (int i = 0; i < 8; i++) Host.Click(ui.buttonclick2);
+        Assert.Equal((10, 10), (NumberOfBridgeDisplay.numofBridge, GameObject.FindGameObjectsWithTag("bridge").Length));
         Assert.Empty(Host.Errors);
     }
 
@@ -154,21 +162,25 @@ public class PrototypeTests : CleanWorld
     }
 
     [Fact]
-    public void P3_a_right_click_off_a_star_or_on_another_links_star_moves_nothing()
+    public void P3_a_right_click_off_a_star_or_on_another_links_star_moves_nothing_and_its_own_star_is_pushed_once()
     {
         var t = Proto.Towers();
         t[1].AddComponent<towerMechanic>();
         var player = Proto.Player();
         Proto.StandOn(player, t[1]);
         var other = Proto.Star(new Vector3(10, 6, 10), "Tower1", "Tower5");
+        var own = Proto.Star(new Vector3(30, 6, 0), "Tower2", "Tower3");
         Proto.TopCamera();
         Host.Frames(2);
         Proto.RightClick(t[2].transform.position);
         Proto.RightClick(other.transform.position);
         Assert.Equal(new Vector3(10, 6, 10), other.transform.position);
         Assert.Equal(0, NumberOfPushDisplay.numofPush);
-        // another link's star leaves the tower to push to unset (null): its look-up fails and the engine logs it
-        Assert.Single(Host.Errors);
+        // a star of its own link goes to the other tower once, clicked again there it stays
+        Proto.RightClick(own.transform.position);
+        Proto.RightClick(own.transform.position);
+        Assert.Equal((new Vector3(40, 6, 0), 1), (own.transform.position, NumberOfPushDisplay.numofPush));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -243,6 +255,7 @@ public class PrototypeTests : CleanWorld
         arrowPrefab.AddComponent<arrow>().enabled = false;
         var items = node.gameObject.AddComponent<itemGeneration>();
         (items.targetNode1, items.targetNode2, items.item, items.character) = (a, b, itemPrefab, character); // no third link
+        items.numberOfItem3 = 2;
         var arrows = node.gameObject.AddComponent<arrowGeneration>();
         (arrows.targetNode1, arrows.targetNode2, arrows.arrow, arrows.player) = (a, b, arrowPrefab, character);
         node.gameObject.AddComponent<boxGeneration>().box = boxPrefab;

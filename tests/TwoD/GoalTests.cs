@@ -57,6 +57,8 @@ public class GoalTests : CleanWorld
         RightClick(other);
         Assert.True(Flat(other.transform.position, new Vector3(6, 0, 0)) && Host.Errors.Count == 0);
         RightClick(star);
+        // clicked again where it went, it stays and counts no more
+        RightClick(star);
         Assert.Equal(pushes == 1, star && Flat(star.transform.position, At("Goal")));
         Walk("Goal");
         Assert.True(star == null && Window("Congratulation") && Time.timeScale == 0);
