@@ -274,7 +274,7 @@ public class arrow : MonoBehaviour
         }
         
         
-        if(bridgeObject==null){
+        if(bridgeObject==null || !bridgeObject.activeSelf){
             print("There is no bridge");
             character.GetComponent<general>().isProcessing=false;
             return;

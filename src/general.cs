@@ -308,14 +308,14 @@ public class general : MonoBehaviour
 
     public void removeRedundantOption()
     {
-        if (maxNumberOfPull == 0)
+        if (maxNumberOfPull == 0 && allowPull)
         {
-            GameObject removedUI = texts[3];
-            texts.RemoveAt(3);
+            GameObject removedUI = texts[texts.Count - 1];
+            texts.RemoveAt(texts.Count - 1);
             Destroy(removedUI);
             allowPull = false;
         }
-        if (maxNumberOfPush == 0)
+        if (maxNumberOfPush == 0 && allowPush)
         {
             GameObject removedUI = texts[2];
             texts.RemoveAt(2);

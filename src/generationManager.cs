@@ -127,8 +127,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_1 = generateItem(targetNode1, numberOfItem1, item1Mode1, item2Mode1);
-                item1_node1 = items_1[0];
-                item2_node1 = items_1[1];
+                item1_node1 = items_1?[0];
+                item2_node1 = items_1?[1];
                 break;
         }
 
@@ -142,8 +142,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_2 = generateItem(targetNode2, numberOfItem2, item1Mode2, item2Mode2);
-                item1_node2 = items_2[0];
-                item2_node2 = items_2[1];
+                item1_node2 = items_2?[0];
+                item2_node2 = items_2?[1];
                 break;
         }
 
@@ -157,8 +157,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_3 = generateItem(targetNode3, numberOfItem3, item1Mode3, item2Mode3);
-                item1_node3 = items_3[0];
-                item2_node3 = items_3[1];
+                item1_node3 = items_3?[0];
+                item2_node3 = items_3?[1];
                 break;
         }
 
@@ -172,8 +172,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_4 = generateItem(targetNode4, numberOfItem4, item1Mode4, item2Mode4);
-                item1_node4 = items_4[0];
-                item2_node4 = items_4[1];
+                item1_node4 = items_4?[0];
+                item2_node4 = items_4?[1];
                 break;
         }
 
@@ -187,8 +187,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_5 = generateItem(targetNode5, numberOfItem5, item1Mode5, item2Mode5);
-                item1_node5 = items_5[0];
-                item2_node5 = items_5[1];
+                item1_node5 = items_5?[0];
+                item2_node5 = items_5?[1];
                 break;
         }
 
@@ -202,8 +202,8 @@ public class generationManager : MonoBehaviour
                 break;
             default:
                 List<GameObject> items_6 = generateItem(targetNode6, numberOfItem6, item1Mode6, item2Mode6);
-                item1_node6 = items_6[0];
-                item2_node6 = items_6[1];
+                item1_node6 = items_6?[0];
+                item2_node6 = items_6?[1];
                 break;
         }
 
@@ -234,32 +234,32 @@ public class generationManager : MonoBehaviour
 
         List<GameObject> bridges = new List<GameObject>();
 
-        if (needBridge1)
+        if (needBridge1 && targetNode1 != null)
         {
             bridge1 = generateBridge(this.transform, targetNode1, bridgeMode1);
             bridges.Add(bridge1);
         }
-        if (needBridge2)
+        if (needBridge2 && targetNode2 != null)
         {
             bridge2 = generateBridge(this.transform, targetNode2, bridgeMode2);
             bridges.Add(bridge2);
         }
-        if (needBridge3)
+        if (needBridge3 && targetNode3 != null)
         {
             bridge3 = generateBridge(this.transform, targetNode3, bridgeMode3);
             bridges.Add(bridge3);
         }
-        if (needBridge4)
+        if (needBridge4 && targetNode4 != null)
         {
             bridge4 = generateBridge(this.transform, targetNode4, bridgeMode4);
             bridges.Add(bridge4);
         }
-        if (needBridge5)
+        if (needBridge5 && targetNode5 != null)
         {
             bridge5 = generateBridge(this.transform, targetNode5, bridgeMode5);
             bridges.Add(bridge5);
         }
-        if (needBridge6)
+        if (needBridge6 && targetNode6 != null)
         {
             bridge6 = generateBridge(this.transform, targetNode6, bridgeMode6);
             bridges.Add(bridge6);

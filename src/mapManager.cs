@@ -154,6 +154,7 @@ public class mapManager : MonoBehaviour
                 // create available bridge of a built bridge
                 if(bridge.getTransform().GetComponent<global::bridge>().isBuilt && icon.CompareTag("AvailableBridge")) {
                     GameObject newicon = Instantiate(bridgeIcon, icon.transform.position, icon.transform.rotation);
+                    newicon.transform.parent = mapParent.transform;
                     float bridgeLength = bridge.getTransform().GetComponent<global::bridge>().bridgeLength;
 
                     newicon.transform.localScale = new Vector3(bridgeScale_Width, 1, bridgeLength + 2);
@@ -233,7 +234,7 @@ public class mapManager : MonoBehaviour
                     openMap();
                 }
             }
-            else{
+            else if(optionMenu == null){
                 if(mapCameraOnCanvas.activeSelf) {
                     closeMap();
                 }

@@ -34,11 +34,11 @@ public class portal : MonoBehaviour
 
     void openSelectionMap()
     {
+        manager = GameObject.Find("Game Manager").GetComponent<mapManager>();
         manager.openMap();
         disableControl();
         resetAnimation();
         portalMenu = Instantiate(portalMenuObject, canvas.transform);
-        manager = GameObject.Find("Game Manager").GetComponent<mapManager>();
         portalMenu.GetComponent<portalInfo>().curPortal = this.transform;
         portalMenu.GetComponent<portalInfo>().portalList = manager.getPortals();
         manager.portalMenuExist = true;

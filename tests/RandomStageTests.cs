@@ -63,6 +63,19 @@ public class RandomStageTests : CleanWorld
     }
 
     [Fact]
+    public void R1_E_at_an_arrow_along_a_link_the_graph_removed_builds_nothing()
+    {
+        var s = Stage(12345);       // nodes 18 and 19 stand, their link (edge 15) does not
+        s.character.transform.position = new Vector3(3 * RandomStage.Spacing, RandomStage.NodeTop + 1.05f, 3 * RandomStage.Spacing);
+        s.character.transform.rotation = Quaternion.LookRotation(Vector3.right);
+        Host.Frame();
+        Host.Tap(KeyCode.E);
+        Assert.False(s.generator.Bridges.Find("Bridge15").GetComponent<bridge>().isBuilt);
+        Assert.Equal((0, false), (s.general.curNumberOfBridge, s.general.isProcessing));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void R1_without_a_seed_a_new_one_is_saved()
     {
         RandomStage.Build();

@@ -179,8 +179,7 @@ namespace RandomGen
             }
             else
             {
-                index1 = index1 - 3;
-                ABC.Add(layer6[index1]);
+                ABC.Add(layer6[index1 - 3]);
             }
             index2 = randomObj.Next(7);
             if (index2 < 3)

@@ -12,7 +12,8 @@ public class Stage3DTests : Stage3D
     public void D1_designed_stage_sets_up_rows_items_arrows_bridges_and_the_map()
     {
         Build(itemsAB: 2, itemsBC: 1, rules: g => { g.allowItemMode = g.allowBridgeMode = true; g.maxNumberOfItem = 3; g.maxNumberOfItemMode = 4; },
-            linkA: a => { a.item1Mode1 = general.Mode.Blue; a.item2Mode1 = general.Mode.Red; a.bridgeMode1 = general.Mode.Blue; });
+            linkA: a => { a.item1Mode1 = general.Mode.Blue; a.item2Mode1 = general.Mode.Red; a.bridgeMode1 = general.Mode.Blue;
+                          a.numberOfItem2 = 2; a.needBridge2 = true; });    // no second link, its defaults kept
         Assert.Empty(Host.Errors);
 
         // HUD: item and bridge rows with their mode rows shown in red, then push and pull

@@ -12,8 +12,9 @@ public class PortalTests : CleanWorld
     [Fact]
     public void D10_a_portal_offers_the_others_of_its_group_on_the_map_then_teleports_or_leaves()
     {
-        // portals A on N0, B on N1, C on N2 (group 1) and D on N1 (group 2), each 5 ahead of its node
-        var m = MoreStage.Build(null, (0, 1), (1, 1), (2, 1), (1, 2));
+        // portals A on N0, B on N1, C on N2 (group 1) and D on N1 (group 2), each 5 ahead of its node; A's map
+        // manager is not set in the inspector
+        var m = MoreStage.Build(s => s.portals[0].GetComponent<portal>().manager = null, (0, 1), (1, 1), (2, 1), (1, 2));
         Host.Frames(2);
         var c = m.character;
         var icons = m.map.getPortals();
