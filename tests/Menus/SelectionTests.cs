@@ -37,12 +37,8 @@ public class SelectionTests : CleanWorld
     {
         Stage2D.Camera();
         Stage2D.Tower("A", 0, 0); Stage2D.Tower("B", 4, 0); Stage2D.Bridge("A", "B");
-        var player = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        player.transform.position = Stage2D.At("A") + new Vector3(0, 2, 0);
-        player.transform.localScale = new Vector3(1, 2, 1);
-        player.AddComponent<Rigidbody>().isKinematic = true;
-        player.AddComponent<Animator>();
-        player.AddComponent<movebyClickStage>();
+        var player = Stage2D.Player("A", typeof(movebyClickStage));
+        UnityEngine.Object.Destroy(player.GetComponent<moveByClick>());    // the stage-selection player walks by this one alone
         Host.Frame();
         Stage2D.Walk("B");
         Assert.True(Stage2D.Flat(player.transform.position, Stage2D.At("B")) && Math.Abs(player.transform.forward.y) < 1e-4f);
