@@ -401,7 +401,7 @@ namespace RandomGen
             objectPath = new List<int>();
             // The star budget is 43 to 65 percent of the route's node count, rounded down; e.g. 12
             // nodes and a roll of 50 give 12*50/100 = 6.
-            int objectCount = protectedPath.Count() * randomObj.Next(43, 66) / 100;
+            int objectCount = protectedPath.Count() * randomObj.Next(probCountObjectMin, probCountObjectMax) / 100;
             bool lastAdded = false;
             // Every route link is marked 100 whether or not it gets a star, so later pruning never
             // drops it.
@@ -417,7 +417,7 @@ namespace RandomGen
                     // lasts. E.g. budget 3 with rolls 10 then 80 puts stars on links 1, 2 and 4.
                     if (lastAdded == true)
                     {
-                        allow = (randomObj.Next(100) < 37);
+                        allow = (randomObj.Next(100) < probSpawnNext);
                     }
                     else
                     {
@@ -486,7 +486,7 @@ namespace RandomGen
                     if (distanceTable[i, j1] == 1)
                     {
                         //add probability (<100) here can reduce how many edges you'll have to search to get solution. 
-                        if (randomObj.Next(100) < 54)
+                        if (randomObj.Next(100) < probDropEdge)
                         {
                             distanceTable[i, j1] = -1;
                             distanceTable[j1, i] = distanceTable[i, j1];
@@ -643,12 +643,12 @@ namespace RandomGen
                         // and 2 per pull; e.g. 10 edges, one star with both ends visited and one
                         // with a single end visited give 10 + 1 + 2 = 13. A better rating also
                         // tightens maxRating.
-                        if (cursolution.walkPath.Count + tempPush + 2 * tempPull < tempSolutionRating || tempSolutionRating == 0)
+                        if (cursolution.walkPath.Count + pushCost * tempPush + pullCost * tempPull < tempSolutionRating || tempSolutionRating == 0)
                         {
                             solution = cursolution;
                             tempSolutionPush = tempPush;
                             tempSolutionPull = tempPull;
-                            tempSolutionRating = cursolution.walkPath.Count + tempPush + 2 * tempPull;
+                            tempSolutionRating = cursolution.walkPath.Count + pushCost * tempPush + pullCost * tempPull;
                             maxRating = tempSolutionRating;
                         }
                     }
