@@ -38,7 +38,7 @@ namespace RandomGen
         /// <summary>
         /// One flag per link: 0-19 join node n to n+1 within a row, 20-39 join n to n+5, and 40-55
         /// and 56-71 are the two diagonals of each of the 16 cells, as mapped by helper_backtoedge
-        /// and helper_backtonote.
+        /// and helper_backtonode.
         /// </summary>
         bool[] edges;
         System.Random randomObj;
@@ -440,7 +440,7 @@ namespace RandomGen
             //object in the mid path have 2 direction it may be drawn
             //put 2 objects in different points.
             int starCount = 0, selectPath, selectNode;
-            List<int> possiblePathNote = new List<int> { },
+            List<int> possiblePathNode = new List<int> { },
                 possiblePathEdge = new List<int> { };
             ///purpose of bellow 2 lines is to store first and last index
             ///of protectedPath thus we can prevent generate star at first and last index
@@ -452,17 +452,17 @@ namespace RandomGen
                 selectPath += 2;
                 // Cleared for each pick because helper_getPossiblePath appends to the lists it is
                 // given; otherwise a later pick could pair this node with another node's neighbour.
-                possiblePathNote.Clear();
+                possiblePathNode.Clear();
                 possiblePathEdge.Clear();
                 helper_getPossiblePath(protectedPath[selectPath],
-                    ref possiblePathEdge, ref possiblePathNote);
-                selectNode = randomObj.Next(possiblePathNote.Count);
+                    ref possiblePathEdge, ref possiblePathNode);
+                selectNode = randomObj.Next(possiblePathNode.Count);
                 // Two extra stars go on links beside the route. A pick whose table cell is already
                 // 100 is discarded and retried until two have been placed.
-                if (distanceTable[protectedPath[selectPath], possiblePathNote[selectNode]] != 100)
+                if (distanceTable[protectedPath[selectPath], possiblePathNode[selectNode]] != 100)
                 {
-                    distanceTable[protectedPath[selectPath], possiblePathNote[selectNode]] = 100;
-                    distanceTable[possiblePathNote[selectNode], protectedPath[selectPath]] = 100;
+                    distanceTable[protectedPath[selectPath], possiblePathNode[selectNode]] = 100;
+                    distanceTable[possiblePathNode[selectNode], protectedPath[selectPath]] = 100;
                     objectPath.Add(possiblePathEdge[selectNode]);
                     starCount++;
                 }
@@ -546,26 +546,26 @@ namespace RandomGen
                     }
                 }
             }
-            // A breadth-first flood from node 0 over the remaining edges; finalizedNote ends up
+            // A breadth-first flood from node 0 over the remaining edges; finalizedNode ends up
             // holding every node reachable from the start.
             Queue<int> randomErase = new Queue<int>();
-            List<int> neighorEdge = new List<int>();
-            List<int> neighorNote = new List<int>();
-            List<int> finalizedNote = new List<int>();
+            List<int> neighborEdge = new List<int>();
+            List<int> neighborNode = new List<int>();
+            List<int> finalizedNode = new List<int>();
 
             randomErase.Enqueue(0);
             while (randomErase.Count != 0)
             {
                 int p = randomErase.Dequeue();
-                neighorNote.Clear();
+                neighborNode.Clear();
                 helper_getPossiblePath(p,
-                    ref neighorEdge, ref neighorNote);
-                for (int i = 0; i < neighorNote.Count; i++)
+                    ref neighborEdge, ref neighborNode);
+                for (int i = 0; i < neighborNode.Count; i++)
                 {
-                    if (!finalizedNote.Contains(neighorNote[i]))
+                    if (!finalizedNode.Contains(neighborNode[i]))
                     {
-                        finalizedNote.Add(neighorNote[i]);
-                        randomErase.Enqueue(neighorNote[i]);
+                        finalizedNode.Add(neighborNode[i]);
+                        randomErase.Enqueue(neighborNode[i]);
                     }
                 }
             }
@@ -574,7 +574,7 @@ namespace RandomGen
             for (int i = 1; i < 24; i++)
             {
                 //if node not in finalized list then delete that route
-                if (!finalizedNote.Contains(i))
+                if (!finalizedNode.Contains(i))
                 {
                     for (int j1 = 0; j1 < 25; j1++)
                     {
@@ -598,13 +598,13 @@ namespace RandomGen
             int tempPush = 0;
             int tempPull = 0;
             int path;
-            int note;
-            cursolution.walkNote.Add(0);
+            int node;
+            cursolution.walkNode.Add(0);
             BFSqueue = new Queue<SearchNode>();
 
             BFSqueue.Enqueue(cursolution);    
-            List<int> visiablePathNote = new List<int>();
-            List<int> visiablePathEdge = new List<int>();
+            List<int> visiblePathNode = new List<int>();
+            List<int> visiblePathEdge = new List<int>();
 
             Stopwatch t1 = new Stopwatch();
             t1.Start();
@@ -636,7 +636,7 @@ namespace RandomGen
                 if (cursolution.location == 24)
                 {
                     //if cursolution contain all lost object 
-                    if (cursolution.leftObjectPath.Count <= 3 && helper_possibleSolution(cursolution.leftObjectPath, cursolution.walkNote, ref tempPush, ref tempPull))
+                    if (cursolution.leftObjectPath.Count <= 3 && helper_possibleSolution(cursolution.leftObjectPath, cursolution.walkNode, ref tempPush, ref tempPull))
                     {
                         // A walk at the goal qualifies only with at most three uncollected stars,
                         // each touching a visited node. Its rating is walk length plus 1 per push
@@ -662,27 +662,27 @@ namespace RandomGen
                 // Cleared for each state because helper_getPossiblePath appends to the lists it is
                 // given. A state at 24 is still expanded, so walks may pass through the goal and
                 // return to it later.
-                visiablePathNote.Clear();
-                visiablePathEdge.Clear();
+                visiblePathNode.Clear();
+                visiblePathEdge.Clear();
 
                 //if node got star, go to path obtain star first.
                 helper_getPossiblePath(cursolution.location,
-                    ref visiablePathEdge, ref visiablePathNote);
-                for (int i = 0; i < visiablePathEdge.Count; i++)
+                    ref visiblePathEdge, ref visiblePathNode);
+                for (int i = 0; i < visiblePathEdge.Count; i++)
                 {
                     // An edge already in walkPath is skipped, so each link is walked at most once
                     // per walk.
-                    if (!cursolution.walkPath.Contains(visiablePathEdge[i]))
+                    if (!cursolution.walkPath.Contains(visiblePathEdge[i]))
                     {
-                        path = visiablePathEdge[i];
-                        note = visiablePathNote[i];
+                        path = visiblePathEdge[i];
+                        node = visiblePathNode[i];
 
                         //init current search solution for next search
-                        SearchNode tempSolutionNode = new SearchNode(note, new List<int>(cursolution.walkPath), new List<int>(cursolution.walkNote),
+                        SearchNode tempSolutionNode = new SearchNode(node, new List<int>(cursolution.walkPath), new List<int>(cursolution.walkNode),
                             new List<int>(cursolution.leftObjectPath));
 
                         tempSolutionNode.walkPath.Add(path);
-                        tempSolutionNode.walkNote.Add(note);
+                        tempSolutionNode.walkNode.Add(node);
 
 
                         // Walking a star edge collects it. The loop removes every copy of that ID,
@@ -930,40 +930,40 @@ namespace RandomGen
             }
         }
         /// <summary>
-        /// Inverse of helper_backtoedge, writing the smaller node to noteA; e.g. edge 4 gives 5 and
+        /// Inverse of helper_backtoedge, writing the smaller node to nodeA; e.g. edge 4 gives 5 and
         /// 6, edge 25 gives 5 and 10, edge 40 gives 1 and 5, and edge 61 gives 6 and 12.
         /// </summary>
-        void helper_backtonote(int edge, ref int noteA, ref int noteB)
+        void helper_backtonode(int edge, ref int nodeA, ref int nodeB)
         {
             if (edge < 20)
             {
-                noteA = edge + edge / 4;
-                noteB = edge + edge / 4 + 1;
+                nodeA = edge + edge / 4;
+                nodeB = edge + edge / 4 + 1;
             }
             else if (edge < 40)
             {
-                noteA = edge - 20;
-                noteB = edge - 15;
+                nodeA = edge - 20;
+                nodeB = edge - 15;
             }
             else if (edge < 56)
             {
-                noteA = edge - 39 + (edge - 40) / 4;
-                noteB = edge - 35 + (edge - 40) / 4;
+                nodeA = edge - 39 + (edge - 40) / 4;
+                nodeB = edge - 35 + (edge - 40) / 4;
             }
             else
             {
-                noteA = edge - 56 + (edge - 56) / 4;
-                noteB = edge - 50 + (edge - 56) / 4;
+                nodeA = edge - 56 + (edge - 56) / 4;
+                nodeB = edge - 50 + (edge - 56) / 4;
             }
         }
         /// <summary>
-        /// Appends to path and newLoca, without clearing them, every existing edge from location
+        /// Appends to path and newLocation, without clearing them, every existing edge from location
         /// and the node it leads to. The eight directions run clockwise from -6 (row above, column
         /// to the left), and each grid side masks the three that would leave it; on corner 0 only
         /// +1, +6 and +5 remain.
         /// </summary>
         void helper_getPossiblePath(int location, ref List<int> path,
-            ref List<int> newLoca)
+            ref List<int> newLocation)
         {
             bool[] onAir = new bool[8] { true, true, true,
                 true, true, true, true, true };
@@ -1030,7 +1030,7 @@ namespace RandomGen
                     if (edges[newEdge])
                     {
                         path.Add(newEdge);
-                        newLoca.Add(newNode);
+                        newLocation.Add(newNode);
                     }
                 }
             }
@@ -1039,21 +1039,21 @@ namespace RandomGen
         /// <summary>
         /// Checks each uncollected star edge against the visited nodes: both ends visited adds a
         /// push, one end adds a pull, and neither rejects the walk. push and pull are reset first;
-        /// e.g. walkNote {0, 1, 6} with star edge 0 (nodes 0 and 1) adds one push.
+        /// e.g. walkNode {0, 1, 6} with star edge 0 (nodes 0 and 1) adds one push.
         /// </summary>
-        bool helper_possibleSolution(List<int> path, List<int> walkNote, ref int push, ref int pull)
+        bool helper_possibleSolution(List<int> path, List<int> walkNode, ref int push, ref int pull)
         {
             push = 0;
             pull = 0;
-            int noteA = 0, noteB = 0;
+            int nodeA = 0, nodeB = 0;
             for (int i = 0; i < path.Count; i++)
             {
-                helper_backtonote(path[i], ref noteA, ref noteB);
-                if (walkNote.Contains(noteA) && walkNote.Contains(noteB))
+                helper_backtonode(path[i], ref nodeA, ref nodeB);
+                if (walkNode.Contains(nodeA) && walkNode.Contains(nodeB))
                 {
                     push += 1;
                 }
-                else if (walkNote.Contains(noteA) || walkNote.Contains(noteB))
+                else if (walkNode.Contains(nodeA) || walkNode.Contains(nodeB))
                 {
                     pull++;
                 }

@@ -10,16 +10,16 @@ namespace RandomGen
 {
     class SearchNode
     {
-        public SearchNode(int loca, List<int> path, List<int> note, List<int> objectPath)
+        public SearchNode(int location, List<int> path, List<int> node, List<int> objectPath)
         {
-            location = loca;
+            this.location = location;
             walkPath = new List<int>(path);
-            walkNote = new List<int>(note);
+            walkNode = new List<int>(node);
             leftObjectPath = new List<int>(objectPath);
         }
         public int location;
         public List<int> walkPath;
-        public List<int> walkNote;
+        public List<int> walkNode;
         public List<int> leftObjectPath;
     }
 
