@@ -56,7 +56,7 @@ public class PortalScript : MonoBehaviour {
     //where he will be teleported to
     public void changeColor()
     {
-        PortalScript[] towerObject = FindObjectsOfType(typeof(PortalScript)) as PortalScript[];
+        PortalScript[] towerObject = FindObjectsOfType<PortalScript>();
         for (int i = 0; i < towerObject.Length; i++)
         {
             if (towerObject[i].getPortalGroup() == portalGroup)
@@ -71,7 +71,7 @@ public class PortalScript : MonoBehaviour {
     //change back color in other portal after go to the portal
     public void changeColorReverse()
     {
-        PortalScript[] towerObject = FindObjectsOfType(typeof(PortalScript)) as PortalScript[];
+        PortalScript[] towerObject = FindObjectsOfType<PortalScript>();
         for (int i = 0; i < towerObject.Length; i++)
         {
             if (towerObject[i].getPortalGroup() == portalGroup)

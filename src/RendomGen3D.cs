@@ -134,7 +134,7 @@ public class RendomGen3D : MonoBehaviour
         for(int i=0;i<24;i++){ //  (X X X X O)
             if(i%5<4){ //horizontal height fixed. not the 25th(orth.first node)
                 if(i>4){//diagonal bottom(orth.second node)
-                    List<GameObject> temp = ((generationManager)nodeList[i].GetComponent(typeof(generationManager))).buildLeftDiagonal(nodeList);
+                    List<GameObject> temp = nodeList[i].GetComponent<generationManager>().buildLeftDiagonal(nodeList);
                     GameObject bridge = temp[0];
                     GameObject item=temp[1];
 
@@ -142,7 +142,7 @@ public class RendomGen3D : MonoBehaviour
                     itemList.Add(item);
                 }
                 if(i<20){ //diagonal top(orth.first node) , vertical of node low(orth.first node), vertical of node top(orth.second node)
-                    generationManager gen =(generationManager)nodeList[i].GetComponent(typeof(generationManager));
+                    generationManager gen = nodeList[i].GetComponent<generationManager>();
                     List<GameObject> tempD = gen.buildRightDiagonal(nodeList);
                     List<GameObject> tempV = gen.buildVertical(nodeList);
                     List<GameObject> tempH = gen.buildHorizontal(nodeList);
@@ -167,7 +167,7 @@ public class RendomGen3D : MonoBehaviour
                 }
             }
             if(i>=20){ //vertical of node top only
-                List<GameObject> tempV = ((generationManager)nodeList[i].GetComponent(typeof(generationManager))).buildVertical(nodeList);
+                List<GameObject> tempV = nodeList[i].GetComponent<generationManager>().buildVertical(nodeList);
                 GameObject bridge = tempV[0];
                 GameObject item=tempV[1];
 
@@ -175,7 +175,7 @@ public class RendomGen3D : MonoBehaviour
                 itemList.Add(item);
             }
             if(i%5==4){ //horizontal of node right only
-                List<GameObject> temp = ((generationManager)nodeList[i].GetComponent(typeof(generationManager))).buildHorizontal(nodeList);
+                List<GameObject> temp = nodeList[i].GetComponent<generationManager>().buildHorizontal(nodeList);
                 GameObject bridge = temp[0];
                 GameObject item=temp[1];
 
@@ -235,11 +235,11 @@ public class RendomGen3D : MonoBehaviour
             Transform targetNode=bridge.to;
             GameObject arrow_t1;
             if(itemList[i].activeSelf){
-                arrow_t1=((generationManager)t_node.GetComponent(typeof(generationManager))).generateArrow_Endless(targetNode,1,itemList[i]);
+                arrow_t1=t_node.GetComponent<generationManager>().generateArrow_Endless(targetNode,1,itemList[i]);
             }else{
-                arrow_t1=((generationManager)t_node.GetComponent(typeof(generationManager))).generateArrow_Endless(targetNode,0,null);
+                arrow_t1=t_node.GetComponent<generationManager>().generateArrow_Endless(targetNode,0,null);
             }
-            GameObject arrow_t2=((generationManager)targetNode.GetComponent(typeof(generationManager))).generateArrow_Endless(t_node,0,null);
+            GameObject arrow_t2=targetNode.GetComponent<generationManager>().generateArrow_Endless(t_node,0,null);
 
 
             arrows.Add(arrow_t1);
