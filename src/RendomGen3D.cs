@@ -82,8 +82,8 @@ public class RendomGen3D : MonoBehaviour
     }
     public static void generateNextSeed(){
         System.Random random = new System.Random();
-        int genRanPoolID=random.Next();
-        PlayerPrefs.SetInt("seed",genRanPoolID);
+        int seed=random.Next();
+        PlayerPrefs.SetInt("seed",seed);
     }
 
     int tempSeed = -1;
@@ -128,7 +128,7 @@ public class RendomGen3D : MonoBehaviour
             nodeList.Add(nodeTrans);
         }
         }
-        nodeList = nodeList.OrderBy(foo => int.Parse(foo.name.Substring(4))).ToList();
+        nodeList = nodeList.OrderBy(node => int.Parse(node.name.Substring(4))).ToList();
         //Generate all possible transitions from node space.
 
         for(int i=0;i<24;i++){ //  (X X X X O)
@@ -184,8 +184,8 @@ public class RendomGen3D : MonoBehaviour
             }
 
         }
-        bridgeList = bridgeList.OrderBy(foo => int.Parse(foo.name.Substring(6))).ToList();
-        itemList = itemList.OrderBy(foo => int.Parse(foo.name.Substring(4))).ToList();
+        bridgeList = bridgeList.OrderBy(bridge => int.Parse(bridge.name.Substring(6))).ToList();
+        itemList = itemList.OrderBy(item => int.Parse(item.name.Substring(4))).ToList();
         //assign bridge and item to manager:
         foreach(GameObject item in bridgeList)
         {

@@ -6,7 +6,7 @@ public class SettingOfGame : MonoBehaviour
 {
     public Dropdown resolutionDropdown;
     Resolution[] resolutions;
-    Resolution[] resolutions2 = new Resolution[3];
+    Resolution[] supportedResolutions = new Resolution[3];
     public Slider AudioSlider;
     public Button Default;
     // Start is called before the first frame update
@@ -18,12 +18,12 @@ public class SettingOfGame : MonoBehaviour
         int count = 0;
         for(int i = 0 ; i <resolutions.Length; i++)
         {
-            if(count < resolutions2.Length &&
+            if(count < supportedResolutions.Length &&
             ((resolutions[i].width == 1280 && resolutions[i].height == 720) || 
             (resolutions[i].width == 1360 && resolutions[i].height == 768) || 
             (resolutions[i].width == 1920 && resolutions[i].height == 1080)))
             {
-                resolutions2[count] = resolutions[i];
+                supportedResolutions[count] = resolutions[i];
                 count +=1;
             }
         }
@@ -34,10 +34,10 @@ public class SettingOfGame : MonoBehaviour
         int currentResolutionIndex = 0;
         for(int i = 0; i < count; i++)
         {
-            string option = resolutions2[i].width + " x " + resolutions2[i].height;
+            string option = supportedResolutions[i].width + " x " + supportedResolutions[i].height;
             options.Add(option);
 
-            if (resolutions2[i].width == Screen.width && resolutions2[i].height == Screen.height)
+            if (supportedResolutions[i].width == Screen.width && supportedResolutions[i].height == Screen.height)
             {
                 currentResolutionIndex = i;
             }
@@ -55,7 +55,7 @@ public class SettingOfGame : MonoBehaviour
     }
     public void SetResolution(int resolutionIndex)
     {
-        Resolution resolution = resolutions2[resolutionIndex];
+        Resolution resolution = supportedResolutions[resolutionIndex];
         Screen.SetResolution(resolution.width, resolution.height, Screen.fullScreen);
         PlayerPrefs.SetInt("resolution_width", resolution.width);
         PlayerPrefs.SetInt("resolution_height", resolution.height);

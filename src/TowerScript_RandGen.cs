@@ -144,10 +144,10 @@ public class TowerScript_RandGen : MonoBehaviour
     public void gameClear()
     {
         // star의 갯수가 몇개인지 확인하고 target이 가진 별의 갯수를 StarCollect에서 받아옴
-        bool starratio = (GameObject.Find("Player").GetComponent<StarCollect2>().AllStarCollect());
+        bool allStarCollected = GameObject.Find("Player").GetComponent<StarCollect2>().AllStarCollect();
         if (this.gameObject.tag == "Goal")
         {           
-            if (starratio)
+            if (allStarCollected)
             {
                 completeUI.SetActive(true);
                 Invoke("ResultScene", 2f);                
@@ -186,17 +186,17 @@ public class TowerScript_RandGen : MonoBehaviour
                 // already.
                 if (NumberOfPush.pushCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
                 {
-                    StarName2 compare = hit.collider.GetComponent<StarName2>();
+                    StarName2 star = hit.collider.GetComponent<StarName2>();
                     // Push receives this.name, and the outer check already matched one end, so
                     // tower becomes the opposite end. For example, a star linking A and B, pushed
                     // from A, goes to B.
-                    if (tower == compare.gettowername1())
+                    if (tower == star.gettowername1())
                     {
-                        tower = compare.gettowername2();
+                        tower = star.gettowername2();
                     }
-                    else if (tower == compare.gettowername2())
+                    else if (tower == star.gettowername2())
                     {
-                        tower = compare.gettowername1();
+                        tower = star.gettowername1();
                     }
                     else
                     {
@@ -239,16 +239,16 @@ public class TowerScript_RandGen : MonoBehaviour
             {
                 if (NumberOfPull.pullCompare() && !(hit.collider.gameObject.GetComponent<StarName2>().getPush()))
                 {
-                    StarName2 compare = hit.collider.GetComponent<StarName2>();
+                    StarName2 star = hit.collider.GetComponent<StarName2>();
                     // Both branches leave tower as this tower's own name, so a pull draws the star
                     // onto the tower the player stands at.
-                    if (tower == compare.gettowername1())
+                    if (tower == star.gettowername1())
                     {
-                        tower = compare.gettowername1();
+                        tower = star.gettowername1();
                     }
-                    else if (tower == compare.gettowername2())
+                    else if (tower == star.gettowername2())
                     {
-                        tower = compare.gettowername2();
+                        tower = star.gettowername2();
                     }
                     else
                     {

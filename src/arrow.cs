@@ -289,19 +289,19 @@ public class arrow : MonoBehaviour
         
         foreach (Transform child in bridgeObject.transform)
         {
-            // Check if the child garment's tag is "wall"
+            // Check if the child's tag is "Wall"
             if (!child.CompareTag("Wall"))
             {
                 if(child.childCount!=0){
-                    foreach ( Transform garment in child.transform){
-                            Renderer renderer=garment.GetComponent<Renderer>();
+                    foreach ( Transform piece in child.transform){
+                            Renderer renderer=piece.GetComponent<Renderer>();
                             if(renderer==null)
                             {
                                 continue;
                             }
 
                             // Enable the collider
-                            Collider collider = garment.GetComponent<Collider>();
+                            Collider collider = piece.GetComponent<Collider>();
                             if (collider != null)
                             {
                                 collider.enabled = true;  // Enable Collider

@@ -91,11 +91,11 @@ public class buildBridge : MonoBehaviour
             int j = curIndex % woodParts.Count;
 
 
-            GameObject father = Instantiate(woodParts[j], ((scaledOffset + curLength - dist / 2) * new Vector3(0, 0, 1)), Quaternion.identity);
+            GameObject woodPart = Instantiate(woodParts[j], ((scaledOffset + curLength - dist / 2) * new Vector3(0, 0, 1)), Quaternion.identity);
             curIndex++;
 
-            father.transform.localScale = new Vector3(widthRatio, 1f, scaleMultiplier * lengthRatio);
-            father.transform.parent = parent;
+            woodPart.transform.localScale = new Vector3(widthRatio, 1f, scaleMultiplier * lengthRatio);
+            woodPart.transform.parent = parent;
 
             curLength += offset;
         }

@@ -85,8 +85,8 @@ public class moveByClick : MonoBehaviour {
                         if (NumberOfBridgeBuilt.bridgeCompare())
                         {
                             //Make object solid
-                            Color a = objectOnClick.GetComponent<MeshRenderer>().material.color;
-                            Color newColor = new Color(a.r, a.g, a.b, 1);
+                            Color color = objectOnClick.GetComponent<MeshRenderer>().material.color;
+                            Color newColor = new Color(color.r, color.g, color.b, 1);
                             objectOnClick.GetComponent<MeshRenderer>().material.SetColor("_Color", newColor);
 
 
@@ -103,8 +103,8 @@ public class moveByClick : MonoBehaviour {
                     }
                     else if (hit.collider.isTrigger == false)
                     {   //Make object transparent
-                        Color a = objectOnClick.GetComponent<MeshRenderer>().material.color;
-                        Color newColor = new Color(a.r, a.g, a.b, 0.5f);
+                        Color color = objectOnClick.GetComponent<MeshRenderer>().material.color;
+                        Color newColor = new Color(color.r, color.g, color.b, 0.5f);
                         objectOnClick.GetComponent<MeshRenderer>().material.SetColor("_Color", newColor);
 
 

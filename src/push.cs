@@ -37,9 +37,9 @@ public class push : MonoBehaviour
   {
     if (allowitemMode){
       if (isPushing) {
-        bool b = (item1 == null || (item1 != null && itemMode1 != character.GetComponent<general>().curItemMode));
-        bool b2 = (item2 == null || (item2 != null && itemMode2 != character.GetComponent<general>().curItemMode));
-        if (b && b2) {
+        bool item1Done = (item1 == null || (item1 != null && itemMode1 != character.GetComponent<general>().curItemMode));
+        bool item2Done = (item2 == null || (item2 != null && itemMode2 != character.GetComponent<general>().curItemMode));
+        if (item1Done && item2Done) {
           effectPlayer.GetComponent<effects>().toggle();
           character.GetComponent<PlayerMovement>().enabled = true;
           character.GetChild(0).GetComponent<MouseControl>().enabled = true;
