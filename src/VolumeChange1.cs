@@ -43,8 +43,6 @@ public class VolumeChange1 : MonoBehaviour
     }
     public void ChangeVol(float newValue)
     {
-        newVol = AudioListener.volume;
-
         // slider에 n값을 가져옵니다. 슬라이더의 형식은 0에서 1값을 가집니다.
         newVol = newValue;
 

@@ -58,7 +58,6 @@ public class VolumeChanged : MonoBehaviour
     }
     public void ChangeVol(float newValue)
     {
-            newVol = AudioListener.volume;
             newVol = newValue;
             AudioListener.volume = newVol;
             PlayerPrefs.SetFloat("Volume", newVol);

@@ -122,8 +122,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_1 = generateItem(targetNode1, item1Mode1);
-                item1_node1 = item_1;
+                item1_node1 = generateItem(targetNode1, item1Mode1);
                 break;
             default:
                 List<GameObject> items_1 = generateItem(targetNode1, numberOfItem1, item1Mode1, item2Mode1);
@@ -137,8 +136,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_2 = generateItem(targetNode2, item1Mode2);
-                item1_node2 = item_2;
+                item1_node2 = generateItem(targetNode2, item1Mode2);
                 break;
             default:
                 List<GameObject> items_2 = generateItem(targetNode2, numberOfItem2, item1Mode2, item2Mode2);
@@ -152,8 +150,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_3 = generateItem(targetNode3, item1Mode3);
-                item1_node3 = item_3;
+                item1_node3 = generateItem(targetNode3, item1Mode3);
                 break;
             default:
                 List<GameObject> items_3 = generateItem(targetNode3, numberOfItem3, item1Mode3, item2Mode3);
@@ -167,8 +164,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_4 = generateItem(targetNode4, item1Mode4);
-                item1_node4 = item_4;
+                item1_node4 = generateItem(targetNode4, item1Mode4);
                 break;
             default:
                 List<GameObject> items_4 = generateItem(targetNode4, numberOfItem4, item1Mode4, item2Mode4);
@@ -182,8 +178,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_5 = generateItem(targetNode5, item1Mode5);
-                item1_node5 = item_5;
+                item1_node5 = generateItem(targetNode5, item1Mode5);
                 break;
             default:
                 List<GameObject> items_5 = generateItem(targetNode5, numberOfItem5, item1Mode5, item2Mode5);
@@ -197,8 +192,7 @@ public class generationManager : MonoBehaviour
             case 0:
                 break;
             case 1:
-                GameObject item_6 = generateItem(targetNode6, item1Mode6);
-                item1_node6 = item_6;
+                item1_node6 = generateItem(targetNode6, item1Mode6);
                 break;
             default:
                 List<GameObject> items_6 = generateItem(targetNode6, numberOfItem6, item1Mode6, item2Mode6);
@@ -545,7 +539,7 @@ public class generationManager : MonoBehaviour
         return row;
     }
 
-    public GameObject generateArrow_Endless(Transform targetNode, int itemNumer, GameObject item)
+    public GameObject generateArrow_Endless(Transform targetNode, int itemNumber, GameObject item)
     {
         Vector3 pos1 = this.transform.position;
         Vector3 diff = targetNode.position - pos1;
@@ -559,7 +553,7 @@ public class generationManager : MonoBehaviour
         arrowObj.GetComponent<arrow>().canvas = canvas;
         arrowObj.GetComponent<arrow>().from = this.transform;
         arrowObj.GetComponent<arrow>().to = targetNode.transform;
-        arrowObj.GetComponent<arrow>().itemNumber = itemNumer;
+        arrowObj.GetComponent<arrow>().itemNumber = itemNumber;
         arrowObj.GetComponent<arrow>().item1 = item;
         arrowObj.GetComponent<arrow>().item2 = null;
         arrows_endless.Add(arrowObj);
